@@ -1,0 +1,6 @@
+using UnityEngine;
+
+/// <summary>
+/// Has no behaviour beyond MatchingApplicationStateHandler.
+/// </summary>
+public class UnderSeaApplicationStateHandler : MatchingApplicationStateHandler {}
