@@ -27,6 +27,7 @@ public class Background : MonoBehaviour
 
 	public void EnableMoreCoinsButton(bool enable)
 	{
+		moreCoinsButton.SetActive(enable);
 	}
 
 	/// <summary>

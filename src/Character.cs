@@ -225,4 +225,9 @@ public class Character : PelnozoMonoBehaviour {
             characterDelegate.OnCollide(collider);
         }	
     }
+
+    // The physics reports overlaps here; a destroyed delegate (its scene gone) hears nothing.
+    private void OnTriggerEnter(Collider other) {
+        if ((characterDelegate as UnityEngine.Object) != null) OnCollide(other);
+    }
 }

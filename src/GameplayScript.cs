@@ -4,8 +4,6 @@ using System.Collections;
 using System.Collections.Generic;
 using GA;
 
-using Parameterized;
-
 /// <summary>
 /// Under-sea play view: spawns carriers at random spawners, attaches the controller's next
 /// candidate to each, and moves answered candidates into success or failure sockets.

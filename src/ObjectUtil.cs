@@ -12,8 +12,21 @@ public class ObjectUtil
 
     public static IEnumerator Move(Transform target, Vector3 position, Quaternion? rotation, 
                             float durationSeconds, bool easeInOut = false, float scale = 1f,
-                            GameObject messageTarget = null, string message = null)
+                            GameObject messageTarget = null, string message = null,
+                            bool instant = false, float zDiff = 0f, GameObject callbackObj = null, string callbackMethod = null)
     {
+        // zDiff moves the destination along z; callbackObj and callbackMethod name the message sent
+        // on arrival; instant arrives at once and sends it even when nothing moves.
+        position.z += zDiff;
+        if (callbackObj != null) { messageTarget = callbackObj; message = callbackMethod; }
+        if (instant)
+        {
+            target.position = position;
+            if (rotation != null) target.rotation = rotation.Value;
+            target.localScale = target.localScale * scale;
+            if (messageTarget != null && message != null) messageTarget.SendMessage(message);
+            yield break;
+        }
         // Nothing is done, and no message is sent, when position matches, rotation is null or
         // within .1 degree, and scale is 1.
         if (target.position - position != Vector3.zero || (rotation != null && Quaternion.Angle(target.rotation, rotation.Value) > .1f

@@ -86,7 +86,7 @@ public class TreasureDao
 		return treasureObject;
 	}
 
-	public void StoreTreasure(GameObject o, bool newTreasure = false){
+	public void StoreTreasure(GameObject o, bool storeGlobal = false){
 		if (  o == null || o.GetComponent<Treasure> () == null ) {
 			return;
 		} 
@@ -100,7 +100,8 @@ public class TreasureDao
 			if( string.IsNullOrEmpty(name) || name.Equals(o.name) ) {
 				SetStringPref(root + "name", o.name);
 
-				SetIntPref(root + "new", newTreasure?1:0);
+				// A treasure stored globally (just granted) is new; one stored from the room is not.
+				SetIntPref(root + "new", storeGlobal?1:0);
 				StoreVector3(root + "position", o.transform.position);
 				StoreVector3(root + "localScale", o.transform.localScale);
 				StoreVector3(root + "localEulerAngles", o.transform.localEulerAngles);

@@ -1,0 +1,233 @@
+// Stand-in for Unity's engine: Animator with parameters and a one-layer state graph built in code or data.
+using System.Collections.Generic;
+
+namespace UnityEngine
+{
+    public class RuntimeAnimatorController : Object { }
+
+    public enum AnimatorConditionMode { If, IfNot, Greater, Less, Equals, NotEqual }
+
+    [System.Serializable]
+    public class AnimatorCondition
+    {
+        public string parameter;
+        public AnimatorConditionMode mode;
+        public float threshold;
+
+        public AnimatorCondition() { }
+        public AnimatorCondition(string parameter, AnimatorConditionMode mode, float threshold = 0f)
+        {
+            this.parameter = parameter; this.mode = mode; this.threshold = threshold;
+        }
+
+        internal bool Holds(Animator a)
+        {
+            float v = a.Get(Animator.StringToHash(parameter));
+            switch (mode)
+            {
+                case AnimatorConditionMode.If: return v != 0f;
+                case AnimatorConditionMode.IfNot: return v == 0f;
+                case AnimatorConditionMode.Greater: return v > threshold;
+                case AnimatorConditionMode.Less: return v < threshold;
+                case AnimatorConditionMode.Equals: return v == threshold;
+                default: return v != threshold;
+            }
+        }
+    }
+
+    [System.Serializable]
+    public class AnimatorTransition
+    {
+        public string to;                           // destination state name
+        public List<AnimatorCondition> conditions = new List<AnimatorCondition>();
+        public bool hasExitTime;                    // also wait until normalizedTime >= exitTime
+        public float exitTime = 1f;
+    }
+
+    [System.Serializable]
+    public class AnimatorState
+    {
+        public string name;
+        public float length = 1f;                   // seconds; 0 = no motion, complete at once
+        public List<AnimatorTransition> transitions = new List<AnimatorTransition>();
+    }
+
+    [System.Serializable]
+    public class AnimatorControllerParameter
+    {
+        public string name;
+        public float defaultValue;                  // bools as 0/1
+    }
+
+    /// <summary>A one-layer ("Base Layer") state graph; the first state is the default.
+    /// Parameters need not be declared: undeclared ones start at 0/false.</summary>
+    public class AnimatorController : RuntimeAnimatorController
+    {
+        public List<AnimatorState> states = new List<AnimatorState>();
+        public List<AnimatorTransition> anyStateTransitions = new List<AnimatorTransition>();
+        public List<AnimatorControllerParameter> parameters = new List<AnimatorControllerParameter>();
+
+        public AnimatorState AddState(string name, float length = 1f)
+        {
+            var s = new AnimatorState { name = name, length = length };
+            states.Add(s);
+            return s;
+        }
+
+        public AnimatorTransition AddTransition(string from, string to, params AnimatorCondition[] conditions)
+        {
+            var t = NewTransition(to, conditions);
+            FindState(from).transitions.Add(t);
+            return t;
+        }
+
+        public AnimatorTransition AddAnyStateTransition(string to, params AnimatorCondition[] conditions)
+        {
+            var t = NewTransition(to, conditions);
+            anyStateTransitions.Add(t);
+            return t;
+        }
+
+        public void AddParameter(string name, float defaultValue) { parameters.Add(new AnimatorControllerParameter { name = name, defaultValue = defaultValue }); }
+        public void AddParameter(string name, int defaultValue) { AddParameter(name, (float)defaultValue); }
+        public void AddParameter(string name, bool defaultValue) { AddParameter(name, defaultValue ? 1f : 0f); }
+
+        AnimatorTransition NewTransition(string to, AnimatorCondition[] conditions)
+        {
+            FindState(to);
+            return new AnimatorTransition { to = to, conditions = new List<AnimatorCondition>(conditions) };
+        }
+
+        internal AnimatorState FindState(string name)
+        {
+            foreach (var s in states) if (s.name == name) return s;
+            throw new System.ArgumentException("AnimatorController '" + this.name + "' has no state '" + name + "'");
+        }
+    }
+
+    public struct AnimatorStateInfo
+    {
+        int shortHash;
+        public int nameHash { get; internal set; }  // StringToHash("Base Layer.<State>")
+        public float normalizedTime { get; internal set; }
+        public float length { get; internal set; }
+
+        internal AnimatorStateInfo(AnimatorState s, float normalizedTime)
+        {
+            shortHash = Animator.StringToHash(s.name);
+            nameHash = Animator.StringToHash("Base Layer." + s.name);
+            this.normalizedTime = normalizedTime;
+            length = s.length;
+        }
+
+        public bool IsName(string name)
+        {
+            int h = Animator.StringToHash(name);
+            return h == nameHash || h == shortHash;
+        }
+    }
+
+    public class Animator : Behaviour
+    {
+        [SerializeField] RuntimeAnimatorController m_Controller;
+
+        // Runtime state, rebuilt when the controller changes; a clone starts afresh, as in Unity.
+        [System.NonSerialized] bool ready;
+        [System.NonSerialized] AnimatorController graph;
+        [System.NonSerialized] AnimatorState current;
+        [System.NonSerialized] float normalizedTime;
+        [System.NonSerialized] Dictionary<int, float> values;
+
+        public RuntimeAnimatorController runtimeAnimatorController
+        {
+            get { return m_Controller; }
+            set { m_Controller = value; }
+        }
+
+        /// <summary>32-bit FNV-1a of the string.</summary>
+        public static int StringToHash(string name)
+        {
+            uint h = 2166136261;
+            foreach (char c in name) { h ^= c; h *= 16777619; }
+            return (int)h;
+        }
+
+        public int layerCount { get { return Ready() ? 1 : 0; } }
+
+        public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex)
+        {
+            return Ready() ? new AnimatorStateInfo(current, normalizedTime) : new AnimatorStateInfo();
+        }
+
+        public void SetBool(string name, bool value) { Set(StringToHash(name), value ? 1f : 0f); }
+        public void SetBool(int id, bool value) { Set(id, value ? 1f : 0f); }
+        public bool GetBool(string name) { return Get(StringToHash(name)) != 0f; }
+        public bool GetBool(int id) { return Get(id) != 0f; }
+        public void SetInteger(string name, int value) { Set(StringToHash(name), value); }
+        public void SetInteger(int id, int value) { Set(id, value); }
+        public int GetInteger(string name) { return (int)Get(StringToHash(name)); }
+        public int GetInteger(int id) { return (int)Get(id); }
+        public void SetFloat(string name, float value) { Set(StringToHash(name), value); }
+        public void SetFloat(int id, float value) { Set(id, value); }
+        public float GetFloat(string name) { return Get(StringToHash(name)); }
+        public float GetFloat(int id) { return Get(id); }
+
+        void Set(int id, float v) { Ready(); Values()[id] = v; }
+
+        internal float Get(int id)
+        {
+            Ready();
+            float v;
+            return Values().TryGetValue(id, out v) ? v : 0f;
+        }
+
+        Dictionary<int, float> Values() { return values ?? (values = new Dictionary<int, float>()); }
+
+        bool Ready()
+        {
+            if (!ready || graph != m_Controller)
+            {
+                var old = graph == null ? values : null;   // values set before a controller are kept
+                ready = true;
+                graph = m_Controller as AnimatorController;
+                values = new Dictionary<int, float>();
+                if (graph != null)
+                    foreach (var p in graph.parameters) values[StringToHash(p.name)] = p.defaultValue;
+                if (old != null) foreach (var kv in old) values[kv.Key] = kv.Value;
+                current = graph != null && graph.states.Count > 0 ? graph.states[0] : null;
+                normalizedTime = 0f;
+            }
+            return current != null;
+        }
+
+        /// <summary>Called once a frame by PlayerLoop after coroutines.</summary>
+        internal static void EvaluateAll()
+        {
+            foreach (Animator a in Object.FindObjectsOfType(typeof(Animator)))
+                if (a.enabled && a.gameObject.activeInHierarchy) a.Evaluate(Time.deltaTime);
+        }
+
+        void Evaluate(float dt)
+        {
+            if (!Ready()) return;
+            normalizedTime = current.length > 0f ? normalizedTime + dt / current.length : Mathf.Max(1f, normalizedTime + dt);
+            var t = Pick(graph.anyStateTransitions, true) ?? Pick(current.transitions, false);
+            if (t == null) return;
+            current = graph.FindState(t.to);
+            normalizedTime = 0f;
+        }
+
+        AnimatorTransition Pick(List<AnimatorTransition> list, bool anyState)
+        {
+            foreach (var t in list)
+            {
+                if (anyState && t.to == current.name) continue;   // Unity 4: any-state never re-enters the current state
+                if (t.hasExitTime && normalizedTime < t.exitTime) continue;
+                bool ok = true;
+                foreach (var c in t.conditions) if (!c.Holds(this)) { ok = false; break; }
+                if (ok) return t;
+            }
+            return null;
+        }
+    }
+}
