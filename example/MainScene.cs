@@ -15,7 +15,9 @@ public static class MainScene {
 	};
 
 	/// <summary>
-	/// from, to, then the conditions: "P" (true), "!P" (false), "P>n", "P<n", "P=n".
+	/// from, to, then the conditions: "P" (true), "!P" (false), "P>n", "P<n", "P=n". A quest of one
+	/// round has no map, so leaving its round returns to the quest selection; a quest's last round
+	/// won leads to its victory.
 	/// </summary>
 	static readonly string[][] Transitions = {
 		new[] {"Title", "Main", "TitleComplete"},
@@ -29,13 +31,16 @@ public static class MainScene {
 		new[] {"RoundSelection", "RoundIntro", "SelectedRound>-1"},
 		new[] {"RoundSelection", "Main", "AbortRoundSelection"},
 		new[] {"RoundIntro", "Gameplay", "RoundIntroduced"},
-		new[] {"Gameplay", "RoundSelection", "ChallengeAborted"},
+		new[] {"Gameplay", "RoundSelection", "ChallengeAborted", "TotalNumberOfRounds>1"},
+		new[] {"Gameplay", "Main", "ChallengeAborted", "TotalNumberOfRounds<2"},
 		new[] {"Gameplay", "RoundSuccess", "RoundComplete", "ChallengeComplete"},
 		new[] {"Gameplay", "RoundFailure", "RoundComplete", "!ChallengeComplete"},
-		new[] {"RoundSuccess", "RoundSelection", "RoundSuccessComplete", "SelectRound"},
 		new[] {"RoundSuccess", "QuestVictory", "RoundSuccessComplete", "RoundsRemaining=0"},
+		new[] {"RoundSuccess", "RoundSelection", "RoundSuccessComplete", "SelectRound", "TotalNumberOfRounds>1"},
+		new[] {"RoundSuccess", "Main", "RoundSuccessComplete", "SelectRound", "TotalNumberOfRounds<2"},
 		new[] {"RoundSuccess", "RoundIntro", "RoundSuccessComplete", "RoundsRemaining>0"},
-		new[] {"RoundFailure", "RoundSelection", "RoundFailureComplete"},
+		new[] {"RoundFailure", "RoundSelection", "RoundFailureComplete", "TotalNumberOfRounds>1"},
+		new[] {"RoundFailure", "Main", "RoundFailureComplete", "TotalNumberOfRounds<2"},
 		new[] {"QuestVictory", "QuestFinale", "QuestVictoryComplete"},
 		new[] {"QuestFinale", "Main", "QuestFinaleComplete"},
 	};

@@ -56,8 +56,8 @@ public static class Program {
 	}
 
 	/// <summary>
-	/// A click on the object: its OnMouseDown with the mouse button down for that frame, then the
-	/// release on the next frame.
+	/// A click on the object: its OnMouseDown with the mouse button down for that frame (after Start,
+	/// before Update, as Unity orders input), then the release on the next frame.
 	/// </summary>
 	public static bool Tap(GameObject target) {
 		bool answers = Answers(target, "OnMouseDown");
@@ -72,22 +72,19 @@ public static class Program {
 	public static void Drag(GameObject target, Vector3 screenPoint) {
 		Press(target);
 		Input.SetMousePosition(screenPoint);
-		target.SendMessage("OnMouseDrag", SendMessageOptions.DontRequireReceiver);
-		PlayerLoop.Frame();
+		PlayerLoop.Frame(() => target.SendMessage("OnMouseDrag", SendMessageOptions.DontRequireReceiver));
 		Release(target);
 	}
 
 	static void Press(GameObject target) {
 		if(Camera.main != null) Input.SetMousePosition(Camera.main.WorldToScreenPoint(target.transform.position));
 		Input.SetMouseButton(0, true);
-		target.SendMessage("OnMouseDown", SendMessageOptions.DontRequireReceiver);
-		PlayerLoop.Frame();
+		PlayerLoop.Frame(() => target.SendMessage("OnMouseDown", SendMessageOptions.DontRequireReceiver));
 	}
 
 	static void Release(GameObject target) {
 		Input.SetMouseButton(0, false);
-		if(target != null) target.SendMessage("OnMouseUp", SendMessageOptions.DontRequireReceiver);
-		PlayerLoop.Frame();
+		PlayerLoop.Frame(() => { if(target != null) target.SendMessage("OnMouseUp", SendMessageOptions.DontRequireReceiver); });
 	}
 
 	static bool Answers(GameObject o, string method) {

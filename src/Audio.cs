@@ -15,6 +15,7 @@ public class Audio : MonoBehaviour {
 	private static Audio instance = null;
 	
 	private bool backgroundAIsActive = true;
+	private float backgroundVolume;	// the music level, which a source still fading in has not reached
 
     /// <summary>
     /// Restores saved volumes, with defaults of 0.48 for music and 1 for effects and speech; each
@@ -54,8 +55,8 @@ public class Audio : MonoBehaviour {
 			newSource.loop = loop;
 			newSource.clip = clip;
 			newSource.Play();
-			// The flag flips before the blend starts, so the volume getters and setters already
-			// refer to the incoming source.
+			// The flag flips before the blend starts, so the volume setter already sets the
+			// incoming source.
 			backgroundAIsActive = !backgroundAIsActive;
 			StartCoroutine(BlendAudio(activeSource, newSource, .5f));
 		}
@@ -72,7 +73,7 @@ public class Audio : MonoBehaviour {
 		} else {
 			backgroundMusicB.volume = volume;
 		}
-		
+		backgroundVolume = Mathf.Clamp01(volume);
 		PlayerPrefs.SetFloat("audio.background.volume", GetBackgroundVolume());
 		return volume;
 	}
@@ -100,7 +101,7 @@ public class Audio : MonoBehaviour {
 	}
 	
 	public float GetBackgroundVolume() {
-		return backgroundAIsActive ? backgroundMusicA.volume : backgroundMusicB.volume;
+		return backgroundVolume;
 	}
 	
 	public float PlayEffect(AudioClip clip) {
@@ -119,7 +120,7 @@ public class Audio : MonoBehaviour {
 	
 	/// <summary>
 	/// Returns the summed clip length, for example 1.2 s plus 0.8 s gives 2.0 s, so callers can
-	/// wait for the chain to finish; the chain plays on the effects source.
+	/// wait for the chain to finish; the chain plays on the vocals source.
 	/// </summary>
 	public float PlayChainedVocals(AudioClip[] clips, GameObject target, string message) {
 		float length = 0;
@@ -128,7 +129,7 @@ public class Audio : MonoBehaviour {
 			length += clip.length;
 		}
 		
-		StartCoroutine(InternalPlayChain(clips, effects, target, message));
+		StartCoroutine(InternalPlayChain(clips, vocals, target, message));
 		return length;
 	}
 	

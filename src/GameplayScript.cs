@@ -110,6 +110,9 @@ public class GameplayScript : MatchingGameView
 
 	private IEnumerator ChillOutThenDeactivate()
 	{
+		// Answered candidates left in the sockets play their clean-up clip and go.
+		foreach(UnderSeaCandidate candidate in GetComponentsInChildren<UnderSeaCandidate>())
+			candidate.CleanUp();
 		yield return new WaitForSeconds(0.5f);
 		SetDeactivationComplete();
 	}

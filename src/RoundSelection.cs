@@ -61,6 +61,16 @@ public class RoundSelection : PelnozoMonoBehaviour {
 			.SetParameter("SelectQuest", true);
 	}
 
+	/// <summary>
+	/// Tints the art's mesh grey when locked, white when open, as QuestSelection does.
+	/// </summary>
 	protected void DimArt(bool dim) {
+		if(art == null) return;
+		Mesh artMesh = art.GetComponent<MeshFilter>().mesh;
+		Color[] colors = new Color[artMesh.vertices.Length];
+		for(int i = 0; i < colors.Length; i++) {
+			colors[i] = dim ? Color.grey : Color.white;
+		}
+		artMesh.colors = colors;
 	}
 }

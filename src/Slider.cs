@@ -25,7 +25,7 @@ public class Slider : MonoBehaviour
         if (action != null)
         {
             // Higher values sit nearer the left end, matching the drag mapping below.
-            float val = 1f - (action.GetValue() / (maxValue - minValue));
+            float val = 1f - ((action.GetValue() - minValue) / (maxValue - minValue));
             float newX = Mathf.Lerp(minXPos, maxXPos, val);
             thumb.transform.localPosition = new Vector3(newX, thumb.transform.localPosition.y, 
                                                         thumb.transform.localPosition.z);

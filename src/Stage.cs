@@ -20,7 +20,7 @@ public class Stage : AnimatorBasedCharacter {
 	}
 	
 	public bool IsCurtainOpen() {
-		return IsInState("Base Layer.CurtainOpen");
+		return IsInState("CurtainOpen");
 	}
 
 	/// <summary>

@@ -121,8 +121,8 @@ public class TreasureRoom : PelnozoMonoBehaviour {
                 // compute angle direction
                 var cross = Vector3.Cross(offsetVector, currentVector);
                 // Vector2.Angle is unsigned from 0 to 180, so the cross product's sign picks the
-                // turn direction; a positive z is turned into 360 minus the angle.
-                if (cross.z > 0) {
+                // turn direction; a negative z (a clockwise twist) is turned into 360 minus the angle.
+                if (cross.z < 0) {
                     angle = 360.0f - angle;
                 }
                 // The angle is added every frame, so the rotation accumulates with the twist.

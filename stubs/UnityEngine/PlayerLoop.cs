@@ -29,8 +29,9 @@ namespace UnityEngine
             while (Time.now < end - 1e-6) Frame();
         }
 
-        /// <summary>One frame, in Unity's order.</summary>
-        public static void Frame()
+        /// <summary>One frame, in Unity's order; the host's mouse events (OnMouseDown...) run
+        /// after Start and physics, before Update.</summary>
+        public static void Frame(System.Action mouseEvents = null)
         {
             inFrame = true;
             try
@@ -53,6 +54,7 @@ namespace UnityEngine
                     finally { Time.inFixedStep = false; }
                 }
                 RunStarts();
+                if (mouseEvents != null) mouseEvents();
                 Each("Update");
                 Coroutines.Resume(Coroutines.Update);
                 Animator.EvaluateAll();
