@@ -64,7 +64,6 @@ namespace UnityEngine
     public class AnimatorController : RuntimeAnimatorController
     {
         public List<AnimatorState> states = new List<AnimatorState>();
-        public List<AnimatorTransition> anyStateTransitions = new List<AnimatorTransition>();
         public List<AnimatorControllerParameter> parameters = new List<AnimatorControllerParameter>();
 
         public AnimatorState AddState(string name, float length = 1f)
@@ -81,12 +80,6 @@ namespace UnityEngine
             return t;
         }
 
-        public AnimatorTransition AddAnyStateTransition(string to, params AnimatorCondition[] conditions)
-        {
-            var t = NewTransition(to, conditions);
-            anyStateTransitions.Add(t);
-            return t;
-        }
 
         public void AddParameter(string name, float defaultValue) { parameters.Add(new AnimatorControllerParameter { name = name, defaultValue = defaultValue }); }
         public void AddParameter(string name, int defaultValue) { AddParameter(name, (float)defaultValue); }
@@ -107,23 +100,15 @@ namespace UnityEngine
 
     public struct AnimatorStateInfo
     {
-        int shortHash;
         public int nameHash { get; internal set; }  // StringToHash("Base Layer.<State>")
         public float normalizedTime { get; internal set; }
         public float length { get; internal set; }
 
         internal AnimatorStateInfo(AnimatorState s, float normalizedTime)
         {
-            shortHash = Animator.StringToHash(s.name);
             nameHash = Animator.StringToHash("Base Layer." + s.name);
             this.normalizedTime = normalizedTime;
             length = s.length;
-        }
-
-        public bool IsName(string name)
-        {
-            int h = Animator.StringToHash(name);
-            return h == nameHash || h == shortHash;
         }
     }
 
@@ -211,17 +196,16 @@ namespace UnityEngine
         {
             if (!Ready()) return;
             normalizedTime = current.length > 0f ? normalizedTime + dt / current.length : Mathf.Max(1f, normalizedTime + dt);
-            var t = Pick(graph.anyStateTransitions, true) ?? Pick(current.transitions, false);
+            var t = Pick(current.transitions);
             if (t == null) return;
             current = graph.FindState(t.to);
             normalizedTime = 0f;
         }
 
-        AnimatorTransition Pick(List<AnimatorTransition> list, bool anyState)
+        AnimatorTransition Pick(List<AnimatorTransition> list)
         {
             foreach (var t in list)
             {
-                if (anyState && t.to == current.name) continue;   // Unity 4: any-state never re-enters the current state
                 if (t.hasExitTime && normalizedTime < t.exitTime) continue;
                 bool ok = true;
                 foreach (var c in t.conditions) if (!c.Holds(this)) { ok = false; break; }

@@ -27,7 +27,6 @@ namespace UnityEngine
 
         public static string loadedLevelName { get; internal set; } = "";
         public static int targetFrameRate { get; set; }
-        public static bool isEditor { get { return false; } }
         public static RuntimePlatform platform
         {
             get

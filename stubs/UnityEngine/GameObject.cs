@@ -10,7 +10,7 @@ namespace UnityEngine
         internal static readonly List<GameObject> scene = new List<GameObject>();
 
         internal readonly List<Component> components = new List<Component>();
-        internal bool inScene, selfActive = true, keepOnLoad;
+        internal bool inScene, selfActive = true;
         readonly Transform tr;
         string tagName = "Untagged";
 

@@ -23,7 +23,6 @@ namespace UnityEngine
         internal virtual string GetName() { return objectName ?? ""; }
         internal virtual void SetName(string value) { objectName = value; }
 
-        public int GetInstanceID() { return id; }
         public override int GetHashCode() { return id; }
         public override string ToString() { return name + " (" + GetType().FullName + ")"; }
 
@@ -58,13 +57,6 @@ namespace UnityEngine
             if (go == null || go.inScene) return false;
             Debug.LogError("Destroying assets is not permitted to avoid data loss.");
             return true;
-        }
-
-        public static void DontDestroyOnLoad(Object target)
-        {
-            Component c = target as Component;
-            GameObject go = c != null ? c.gameObject : target as GameObject;
-            if (go != null) go.transform.root.gameObject.keepOnLoad = true;
         }
 
         public static Object Instantiate(Object original) { return Cloner.Clone(original, null, null); }

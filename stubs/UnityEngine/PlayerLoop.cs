@@ -104,7 +104,7 @@ namespace UnityEngine
                 if (!op.allowSceneActivation) continue;
                 loads.Remove(op);
                 foreach (GameObject go in GameObject.scene.ToArray())
-                    if (!go.destroyed && go.transform.parentTr == null && !go.keepOnLoad) go.DestroyNow();
+                    if (!go.destroyed && go.transform.parentTr == null) go.DestroyNow();
                 Time.levelStart = Time.now;
                 Application.loadedLevelName = op.level;
                 levels[op.level]();

@@ -36,8 +36,6 @@ namespace UnityEngine
         public static void SetFloat(string key, float value) { Remove(key); S.floats[key] = value; Save(); }
         public static void SetString(string key, string value) { Remove(key); S.strings[key] = value; Save(); }
 
-        public static bool HasKey(string key) { return S.ints.ContainsKey(key) || S.floats.ContainsKey(key) || S.strings.ContainsKey(key); }
-        public static void DeleteKey(string key) { Remove(key); Save(); }
         public static void DeleteAll() { store = new Store(); Save(); }
 
         public static void Save() { File.WriteAllText(filePath, JsonSerializer.Serialize(S, new JsonSerializerOptions { WriteIndented = true })); }

@@ -37,7 +37,6 @@ namespace UnityEngine
 
         // Coordinates wrap (Unity's default Repeat wrap mode); rows run bottom to top.
         public Color GetPixel(int x, int y) { return pixels[Index(x, y)]; }
-        public void SetPixel(int x, int y, Color color) { pixels[Index(x, y)] = color; }
         public Color[] GetPixels() { return (Color[])pixels.Clone(); }
 
         public void SetPixels(Color[] colors)

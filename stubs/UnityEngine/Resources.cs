@@ -1,4 +1,4 @@
-// Stand-in for Unity's engine: Resources loading prefabs, one JSON file each (format: notes/design.md), as cached assets.
+// Stand-in for Unity's engine: Resources loading prefabs, one JSON file each (format: README.md), as cached assets.
 using System.Collections;
 using System.Collections.Generic;
 using System.IO;

@@ -93,12 +93,6 @@ namespace UnityEngine
         public Transform root { get { Transform t = this; while (t.parentTr != null) t = t.parentTr; return t; } }
         public int childCount { get { return children.Count; } }
         public Transform GetChild(int index) { return children[index]; }
-        public bool IsChildOf(Transform p)
-        {
-            for (Transform t = this; t != null; t = t.parentTr) if (ReferenceEquals(t, p)) return true;
-            return false;
-        }
-        public void DetachChildren() { foreach (Transform c in children.ToArray()) c.parent = null; }
 
         /// <summary>A direct child by name, or a path "a/b" down the hierarchy; inactive children too.</summary>
         public Transform Find(string name)
