@@ -7,7 +7,8 @@ using UnityEngine;
 
 /// <summary>
 /// The host's part: starts at the splash, which loads level "main", then reads typed commands.
-/// tap NAME | drag NAME X Y | wait SECONDS | look | quit (end of input quits too).
+/// tap NAME | drag NAME X Y | wait SECONDS | look | quit (end of input quits too); NAME#n names the
+/// n-th shown object of that name.
 /// </summary>
 public static class Program {
 
@@ -32,8 +33,10 @@ public static class Program {
 	public static string Run(params string[] words) {
 		switch(words[0]) {
 			case "tap":
+				if(Masked()) return "the screen is fading: the tap lands on the mask";
 				return Tap(Named(words[1])) ? "tapped " + words[1] : words[1] + " does not answer taps";
 			case "drag":
+				if(Masked()) return "the screen is fading: the drag lands on the mask";
 				Drag(Named(words[1]), new Vector3(Number(words[2]), Number(words[3]), 0));
 				return "dragged " + words[1];
 			case "wait":
@@ -45,14 +48,31 @@ public static class Program {
 		return "commands: tap NAME, drag NAME X Y, wait SECONDS, look, quit";
 	}
 
+	/// <summary>
+	/// The camera's mask stands in front of everything, so while it shows (a fade) it takes the clicks.
+	/// </summary>
+	static bool Masked() {
+		CameraMask mask = (CameraMask) UnityEngine.Object.FindObjectOfType(typeof(CameraMask));
+		return mask != null && mask.renderer.material.color.a > 0;
+	}
+
 	static float Number(string word) {
 		return float.Parse(word, CultureInfo.InvariantCulture);
 	}
 
-	static GameObject Named(string name) {
-		GameObject o = GameObject.Find(name);
-		if(o == null) throw new ArgumentException("nothing named " + name + " is shown");
+	/// <summary>
+	/// An object shown by name or path; NAME#2 is the second shown object of that name.
+	/// </summary>
+	static GameObject Named(string word) {
+		string[] parts = word.Split('#');
+		GameObject o = parts.Length == 1 ? GameObject.Find(word) : Shown().Where(t => t.name == parts[0])
+			.Select(t => t.gameObject).ElementAtOrDefault(int.Parse(parts[1]) - 1);
+		if(o == null) throw new ArgumentException("nothing named " + word + " is shown");
 		return o;
+	}
+
+	static IEnumerable<Transform> Shown() {
+		return UnityEngine.Object.FindObjectsOfType(typeof(Transform)).Cast<Transform>();
 	}
 
 	/// <summary>
@@ -104,8 +124,16 @@ public static class Program {
 		foreach(TextMesh text in UnityEngine.Object.FindObjectsOfType(typeof(TextMesh))) {
 			if(!string.IsNullOrEmpty(text.text)) lines.Add("text " + text.name + ": " + text.text.Replace("\n", " "));
 		}
-		IEnumerable<string> tappable = UnityEngine.Object.FindObjectsOfType(typeof(Collider)).Cast<Collider>()
-			.Where(c => c.enabled && Answers(c.gameObject, "OnMouseDown")).Select(c => c.name).Distinct();
+		// Names that several shown objects share are told apart as NAME#n, in the order Named counts.
+		List<string> tappable = new List<string>();
+		foreach(IGrouping<string, Transform> named in Shown().GroupBy(t => t.name)) {
+			int n = 0;
+			foreach(Transform t in named) {
+				n++;
+				Collider c = t.GetComponent<Collider>();
+				if(c != null && c.enabled && Answers(t.gameObject, "OnMouseDown")) tappable.Add(named.Count() > 1 ? named.Key + "#" + n : named.Key);
+			}
+		}
 		lines.Add("tap: " + string.Join(", ", tappable));
 		return string.Join(Environment.NewLine, lines);
 	}

@@ -33,8 +33,6 @@ public class StoreViewController : MonoBehaviour
 	/// </summary>
 	private void OnBackButtonClicked()
 	{
-		// A second back while the store fades out finds the stack already empty.
-		if (scenes.Count == 0) return;
 		StoreScene lastScene = scenes.Pop();
 		if (scenes.Count == 0)
 		{

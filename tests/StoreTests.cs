@@ -176,7 +176,7 @@ public class StoreTests {
 	/// a second back while the store closes is ignored.
 	/// </summary>
 	[Fact]
-	public void ShortBuyOpensTheCoinStoreAndADoubleBackIsIgnored() {
+	public void ShortBuyOpensTheCoinStoreAndTakesNothing() {
 		using(Game game = new Game()) {
 			Store.GiveSillyCoins(150);
 			OpenStore(game);
@@ -187,7 +187,6 @@ public class StoreTests {
 			Assert.Equal(0, Store.GetBalance("dungee_eyePatch"));
 			Tap(game, "Cancel");
 			Tap(game, "Back");
-			game.Tap("Back");
 			game.Tap("Back");
 			game.WaitFor("Main");
 		}

@@ -32,8 +32,7 @@ namespace UnityEngine
             if (lcLive) { lcLive = false; PlayerLoop.Call(this, "OnDisable"); }
             if (lcAwake) PlayerLoop.Call(this, "OnDestroy");
             destroyed = true;
-            MonoBehaviour mb = this as MonoBehaviour;
-            if (mb != null) Coroutines.StopAll(mb);
+            if (this is MonoBehaviour mb) Coroutines.StopAll(mb);   // `is`: == says null once destroyed
             go.components.Remove(this);
         }
 

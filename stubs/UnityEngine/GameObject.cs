@@ -89,8 +89,7 @@ namespace UnityEngine
                 foreach (Component c in g.components)
                 {
                     c.destroyed = true;
-                    MonoBehaviour mb = c as MonoBehaviour;
-                    if (mb != null) Coroutines.StopAll(mb);
+                    if (c is MonoBehaviour mb) Coroutines.StopAll(mb);   // `is`: == says null once destroyed
                 }
                 g.destroyed = true;
                 scene.Remove(g);
