@@ -49,11 +49,13 @@ public static class Program {
 	}
 
 	/// <summary>
-	/// The camera's mask stands in front of everything, so while it shows (a fade) it takes the clicks.
+	/// The camera's mask stands in front of everything, so while it shows (a fade, which starts as
+	/// soon as the state being left deactivates) it takes the clicks.
 	/// </summary>
 	static bool Masked() {
 		CameraMask mask = (CameraMask) UnityEngine.Object.FindObjectOfType(typeof(CameraMask));
-		return mask != null && mask.renderer.material.color.a > 0;
+		return mask != null && mask.renderer.material.color.a > 0 || UnityEngine.Object.FindObjectsOfType(
+			typeof(ApplicationStateHandler)).Cast<ApplicationStateHandler>().Any(h => h.IsDeactivating());
 	}
 
 	static float Number(string word) {

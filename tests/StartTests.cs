@@ -19,4 +19,15 @@ public class StartTests {
 			Assert.Contains("StartButton", game.Run("look"));
 		}
 	}
+
+	[Fact]
+	public void ATapWhileTheScreenFadesLandsOnTheMaskSoNoStaleFlagIsLeft() {
+		using(Game game = new Game()) {
+			game.Tap("StartButton");
+			Assert.Contains("fading", game.Run("tap", "StartButton"));
+			game.WaitFor("Main");
+			game.Tap("BackButton");
+			game.WaitFor("Title");
+		}
+	}
 }
