@@ -60,14 +60,8 @@ namespace UnityEngine
         public void BroadcastMessage(string methodName, object value, SendMessageOptions options) { go.BroadcastMessage(methodName, value, options); }
 
         // Unity 4 shortcuts.
-        public Renderer renderer { get { return GetComponent<Renderer>(); } }
-        public AudioSource audio { get { return GetComponent<AudioSource>(); } }
-        public GUITexture guiTexture { get { return GetComponent<GUITexture>(); } }
-        public Light light { get { return GetComponent<Light>(); } }
-        public Collider collider { get { return GetComponent<Collider>(); } }
-        public Animation animation { get { return GetComponent<Animation>(); } }
-        public Rigidbody rigidbody { get { return GetComponent<Rigidbody>(); } }
-        public Camera camera { get { return GetComponent<Camera>(); } }
+        public Renderer renderer { get { return go.renderer; } }
+        public GUITexture guiTexture { get { return go.guiTexture; } }
     }
 
     public class Behaviour : Component

@@ -172,12 +172,8 @@ namespace UnityEngine
 
         // Unity 4 shortcuts.
         public Renderer renderer { get { return GetComponent<Renderer>(); } }
-        public AudioSource audio { get { return GetComponent<AudioSource>(); } }
         public GUITexture guiTexture { get { return GetComponent<GUITexture>(); } }
         public Light light { get { return GetComponent<Light>(); } }
-        public Collider collider { get { return GetComponent<Collider>(); } }
-        public Animation animation { get { return GetComponent<Animation>(); } }
-        public Rigidbody rigidbody { get { return GetComponent<Rigidbody>(); } }
         public Camera camera { get { return GetComponent<Camera>(); } }
 
         /// <summary>Active objects only; "a/b" matches an object b whose parent is named a, "/a/b" also needs a to be a root.</summary>

@@ -149,7 +149,7 @@ namespace UnityEngine
             return go;
         }
 
-        static object New(Type t)
+        internal static object New(Type t)
         {
             try { return Activator.CreateInstance(t, true); }
             catch (MissingMethodException)
@@ -163,8 +163,7 @@ namespace UnityEngine
 
         static void CopyFields(object src, object dst, Dictionary<object, object> map)
         {
-            for (Type t = src.GetType(); t != null && t != typeof(object) && t != typeof(Object) && t != typeof(Component)
-                 && t != typeof(Behaviour) && t != typeof(MonoBehaviour); t = t.BaseType)
+            for (Type t = src.GetType(); !PlayerLoop.IsEngineBase(t); t = t.BaseType)
             {
                 bool eng = t.Assembly == engine;
                 foreach (FieldInfo f in t.GetFields(Fields))

@@ -74,9 +74,7 @@ namespace UnityEngine
         /// destroys and level loads dropped.</summary>
         public static void Reset()
         {
-            for (int pass = 0; pass < 10 && GameObject.scene.Count > 0; pass++)
-                foreach (GameObject go in GameObject.scene.ToArray())
-                    if (!go.destroyed && go.transform.parentTr == null) go.DestroyNow();
+            for (int pass = 0; pass < 10 && GameObject.scene.Count > 0; pass++) DestroyRoots();
             GameObject.scene.Clear();
             components.ForEach(c => c.lcListed = false);
             components.Clear();
@@ -103,14 +101,19 @@ namespace UnityEngine
                 if (op.progress < 0.9f) { op.progress = 0.9f; continue; }
                 if (!op.allowSceneActivation) continue;
                 loads.Remove(op);
-                foreach (GameObject go in GameObject.scene.ToArray())
-                    if (!go.destroyed && go.transform.parentTr == null) go.DestroyNow();
+                DestroyRoots();
                 Time.levelStart = Time.now;
                 Application.loadedLevelName = op.level;
                 levels[op.level]();
                 op.progress = 1f;
                 op.isDone = true;
             }
+        }
+
+        static void DestroyRoots()
+        {
+            foreach (GameObject go in GameObject.scene.ToArray())
+                if (!go.destroyed && go.transform.parentTr == null) go.DestroyNow();
         }
 
         static void RunStarts()
@@ -180,7 +183,7 @@ namespace UnityEngine
         static readonly Dictionary<(Type, string), MethodInfo> lifecycle = new Dictionary<(Type, string), MethodInfo>();
         static readonly Dictionary<(Type, string), List<MethodInfo>> messages = new Dictionary<(Type, string), List<MethodInfo>>();
 
-        static bool IsEngineBase(Type t)
+        internal static bool IsEngineBase(Type t)
         {
             return t == null || t == typeof(object) || t == typeof(Object) || t == typeof(Component) || t == typeof(Behaviour) || t == typeof(MonoBehaviour);
         }

@@ -262,9 +262,7 @@ namespace UnityEngine
             if (t == typeof(RuntimeAnimatorController)) t = typeof(AnimatorController);
             if (t.IsAbstract || typeof(GameObject).IsAssignableFrom(t) || typeof(Component).IsAssignableFrom(t) || t == typeof(object) || t == typeof(Object))
                 throw Error(key, "cannot make a " + t.Name + " from an object");
-            object o = t.GetConstructor(BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance, null, System.Type.EmptyTypes, null) != null || t.IsValueType
-                ? System.Activator.CreateInstance(t, true)
-                : System.Runtime.CompilerServices.RuntimeHelpers.GetUninitializedObject(t);
+            object o = Cloner.New(t);
             SetMembers(o, v, key);
             return o;
         }
