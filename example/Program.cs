@@ -8,7 +8,8 @@ using UnityEngine;
 /// <summary>
 /// The host's part: starts at the splash, which loads level "main", then reads typed commands.
 /// tap NAME | drag NAME X Y | wait SECONDS | look | quit (end of input quits too); NAME#n names the
-/// n-th shown object of that name.
+/// n-th shown object of that name. A tap or a press lands on the front-most collider at the named
+/// object's screen point.
 /// </summary>
 public static class Program {
 
@@ -34,7 +35,7 @@ public static class Program {
 		switch(words[0]) {
 			case "tap":
 				if(Masked()) return "the screen is fading: the tap lands on the mask";
-				return Tap(Named(words[1])) ? "tapped " + words[1] : words[1] + " does not answer taps";
+				return Tap(Named(words[1]), words[1]);
 			case "drag":
 				if(Masked()) return "the screen is fading: the drag lands on the mask";
 				Drag(Named(words[1]), new Vector3(Number(words[2]), Number(words[3]), 0));
@@ -78,35 +79,51 @@ public static class Program {
 	}
 
 	/// <summary>
-	/// A click on the object: its OnMouseDown with the mouse button down for that frame (after Start,
-	/// before Update, as Unity orders input), then the release on the next frame.
+	/// A click at the object's screen point. As in Unity, the front-most collider under the pointer
+	/// takes it: its OnMouseDown with the mouse button down for that frame (after Start, before
+	/// Update, as Unity orders input), then the release on the next frame. Says what took it.
 	/// </summary>
-	public static bool Tap(GameObject target) {
-		bool answers = Answers(target, "OnMouseDown");
-		Press(target);
-		Release(target);
-		return answers;
+	public static string Tap(GameObject target, string name = null) {
+		name = name ?? target.name;
+		GameObject taker = Under(target);
+		string said = taker != null && taker != target ? "the tap lands on " + taker.name + ", in front of " + name
+			: taker != null && Answers(taker, "OnMouseDown") ? "tapped " + name : name + " does not answer taps";
+		Press(taker);
+		Release(taker);
+		return said;
 	}
 
 	/// <summary>
-	/// Presses on the object, moves the mouse to the screen point and releases there.
+	/// Presses on the object, moves the mouse to the screen point and releases there; the object
+	/// that took the press hears the drag and the release.
 	/// </summary>
 	public static void Drag(GameObject target, Vector3 screenPoint) {
-		Press(target);
+		GameObject taker = Under(target);
+		Press(taker);
 		Input.SetMousePosition(screenPoint);
-		PlayerLoop.Frame(() => target.SendMessage("OnMouseDrag", SendMessageOptions.DontRequireReceiver));
-		Release(target);
+		PlayerLoop.Frame(() => { if(taker != null) taker.SendMessage("OnMouseDrag", SendMessageOptions.DontRequireReceiver); });
+		Release(taker);
 	}
 
-	static void Press(GameObject target) {
-		if(Camera.main != null) Input.SetMousePosition(Camera.main.WorldToScreenPoint(target.transform.position));
+	/// <summary>
+	/// Puts the mouse at the object's screen point; the object of the front-most collider there,
+	/// or null.
+	/// </summary>
+	static GameObject Under(GameObject target) {
+		RaycastHit hit;
+		if(Camera.main == null) return null;
+		Input.SetMousePosition(Camera.main.WorldToScreenPoint(target.transform.position));
+		return Physics.Raycast(Camera.main.ScreenPointToRay(Input.mousePosition), out hit) ? hit.collider.gameObject : null;
+	}
+
+	static void Press(GameObject taker) {
 		Input.SetMouseButton(0, true);
-		PlayerLoop.Frame(() => target.SendMessage("OnMouseDown", SendMessageOptions.DontRequireReceiver));
+		PlayerLoop.Frame(() => { if(taker != null) taker.SendMessage("OnMouseDown", SendMessageOptions.DontRequireReceiver); });
 	}
 
-	static void Release(GameObject target) {
+	static void Release(GameObject taker) {
 		Input.SetMouseButton(0, false);
-		PlayerLoop.Frame(() => { if(target != null) target.SendMessage("OnMouseUp", SendMessageOptions.DontRequireReceiver); });
+		PlayerLoop.Frame(() => { if(taker != null) taker.SendMessage("OnMouseUp", SendMessageOptions.DontRequireReceiver); });
 	}
 
 	static bool Answers(GameObject o, string method) {

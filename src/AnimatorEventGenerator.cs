@@ -44,7 +44,7 @@ public class AnimatorEventGenerator : MonoBehaviour {
 		// sends an event.
 		if(lastState != 0 && stateToEventMap.TryGetValue(currentState.nameHash, out anEvent)) {
 			Debug.Log("Sending Message:" + anEvent.method);
-			destination.BroadcastMessage(anEvent.method, null, SendMessageOptions.DontRequireReceiver);
+			destination.BroadcastMessage(anEvent.method, anEvent.argument, SendMessageOptions.DontRequireReceiver);
 		}
 		
 		lastState = currentState.nameHash;

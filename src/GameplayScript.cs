@@ -387,6 +387,7 @@ public class GameplayScript : MatchingGameView
 	}
 
 	private IEnumerator GameAborted() {
+		spawning = false;
 		if(inGameMenu != null)
 		{
 			inGameMenu.Dispose();

@@ -33,6 +33,17 @@ public class ComponentTests {
 		return o.AddComponent<T>();
 	}
 
+	/// <summary>
+	/// The main camera, 10 units in front of the world's origin, and a collider on each object to
+	/// click, so that the clicks land as the start delivers them.
+	/// </summary>
+	static void Clickable(params GameObject[] objects) {
+		GameObject camera = new GameObject("Main Camera");
+		camera.AddComponent<Camera>().tag = "MainCamera";
+		camera.transform.position = new Vector3(0, 0, -10);
+		foreach(GameObject o in objects) o.AddComponent<BoxCollider>();
+	}
+
 	[Fact]
 	public void SignStageAndReefFollowTheirAnimatorsAndReportEnteredStates() {
 		PlayerLoop.Reset();
@@ -43,7 +54,7 @@ public class ComponentTests {
 		stage.AddListener(heard.gameObject);
 		AnimatorEventGenerator events = stage.gameObject.AddComponent<AnimatorEventGenerator>();
 		events.destination = heard.gameObject;
-		events.eventHandlers = new[] {new AnimatorEvent {state = "Base Layer.CurtainClosed", method = "Heard"}};
+		events.eventHandlers = new[] {new AnimatorEvent {state = "Base Layer.CurtainClosed", method = "Heard", argument = "Closed"}};
 		ApplicationState state = stage.gameObject.AddComponent<ApplicationState>();
 		sign.Lower();           // before Start: kept until the animator is found
 		stage.OpenCurtain();
@@ -59,7 +70,7 @@ public class ComponentTests {
 		Assert.False(sign.IsDown() || stage.IsCurtainOpen() || reef.IsOnStage());
 		// The generator is quiet about the state it starts in.
 		Assert.Equal(new[] {"OnStageCurtainClosed", "OnStageCurtainOpening", "OnStageCurtainOpen",
-			"OnStageCurtainClosing", "OnStageCurtainClosed", "Heard"}, heard.got);
+			"OnStageCurtainClosing", "OnStageCurtainClosed", "HeardClosed"}, heard.got);
 	}
 
 	[Fact]
@@ -190,7 +201,10 @@ public class ComponentTests {
 		PlayerLoop.Frame();
 		Assert.False(toggle.selectedObject.activeSelf);
 		Assert.True(toggle.unSelectedObject.activeSelf);
-		foreach(Component c in new Component[] {toggle, button, sender, popper, link}) Program.Tap(c.gameObject);
+		GameObject[] clicked = {toggle.gameObject, button.gameObject, sender.gameObject, popper.gameObject, link.gameObject};
+		for(int i = 0; i < clicked.Length; i++) clicked[i].transform.position = new Vector3(2 * i, 0, 0);
+		Clickable(clicked);
+		foreach(GameObject o in clicked) Program.Tap(o);
 		Assert.True(toggle.selectedObject.activeSelf && !toggle.unSelectedObject.activeSelf);
 		Assert.Equal(new[] {"HeardTrue", "Heard"}, heard.got);
 		Assert.Equal("7", reward.newCoinsText.text);
@@ -226,14 +240,15 @@ public class ComponentTests {
 		socket.socketItemPrefab = coin;
 
 		GameObject host = new GameObject("Dungee");
-		host.transform.position = new Vector3(10, 0, 0);
 		Emcee emcee = host.AddComponent<Emcee>();
 		Animator body = emcee.rootMotionAnimator = host.AddComponent<Animator>();
 		emcee.mouthObject = host;
 		emcee.pokeAsset = new CharacterAsset {audio = new AudioClip {name = "poke", length = 0.8f}};
 		GameObject rig = new GameObject("Rig");
 		rig.transform.parent = host.transform;
+		host.transform.position = new Vector3(10, 0, 0);     // away from the hook, which would take the clicks
 		rig.AddComponent<EmceeRig>();
+		Clickable(rig);
 
 		PlayerLoop.Frame();
 		Assert.Same(ding, audio.effects.lastPlayed);
@@ -271,7 +286,6 @@ public class ComponentTests {
 	[Fact]
 	public void SliderPlacesItsThumbWhereADragGivesItsValue() {
 		PlayerLoop.Reset();
-		new GameObject("Main Camera").AddComponent<Camera>().tag = "MainCamera";     // world 0,0 at screen 512,384
 		GameObject track = new GameObject("Track");
 		track.transform.localScale = new Vector3(4, 1, 1);
 		track.AddComponent<MeshFilter>().sharedMesh = new Mesh {vertices = new[] {new Vector3(-0.5f, -0.5f, 0), new Vector3(0.5f, 0.5f, 0)}};
@@ -280,6 +294,7 @@ public class ComponentTests {
 		slider.thumb = slider.gameObject;
 		slider.background = track;
 		HeldValue held = slider.gameObject.AddComponent<HeldValue>();
+		Clickable(slider.gameObject);     // world 0,0 at screen 512,384
 		PlayerLoop.Frame();
 		Assert.Equal(-1f, slider.transform.position.x);     // 8.75 sits a quarter across
 		Program.Drag(slider.gameObject, new Vector3(512 + 32, 384, 0));

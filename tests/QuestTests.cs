@@ -213,14 +213,20 @@ public class QuestTests {
 			game.Tap("PauseButton");
 			game.Tap("AbortButton");
 			game.WaitFor("RoundSelection");
-			// The characters left with the abort and enter again for the next round.
+			// The characters left with the abort and enter again for the next round, whose bubbles
+			// come once its challenge begins, and count.
+			List<KeyValuePair<string, float>> events = GA.API.Design.events;
+			int begun = events.Count(e => e.Key == "Challenge begin");
 			game.Tap("Round_1");
 			bool entering = false;
-			while(State != "Gameplay") {
+			while(events.Count(e => e.Key == "Challenge begin") == begun) {
 				PlayerLoop.Frame();
 				entering |= Emcee.GetInstance().rootMotionAnimator.GetBool("Entering");
+				Assert.Empty(Carriers());
 			}
 			Assert.True(entering);
+			TapOne(IsRight);
+			Assert.Equal("1", GameObject.Find("Score").GetComponent<TextMesh>().text);
 		}
 	}
 

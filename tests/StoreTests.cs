@@ -66,12 +66,13 @@ public class StoreTests {
 			game.WaitFor("Store");
 			Assert.Equal("Store", Title);
 			Assert.Equal(coins.ToString(), Text("Background(Clone)/Coins"));
-			string[] screens = {"Dungee/Category(Clone)", "Dungee", "Squirt/Category(Clone)", "Squirt",
-				"ObjectPacks/Category(Clone)", "Bubble packs", "MoreCoins", "Coins"};
-			for(int i = 0; i < screens.Length; i += 2) {
+			// The coin store opens behind its grown-ups' check, whose Cancel goes back.
+			string[] screens = {"Dungee/Category(Clone)", "Dungee", "Back", "Squirt/Category(Clone)", "Squirt", "Back",
+				"ObjectPacks/Category(Clone)", "Bubble packs", "Back", "MoreCoins", "Coins", "Cancel"};
+			for(int i = 0; i < screens.Length; i += 3) {
 				Tap(game, screens[i]);
 				Assert.Equal(screens[i + 1], Title);
-				Tap(game, "Back");
+				Tap(game, screens[i + 2]);
 				Assert.Equal("Store", Title);
 			}
 			Tap(game, "Back");
@@ -125,6 +126,8 @@ public class StoreTests {
 			for(int i = 0; i < 4; i++) Tap(game, "Accept");
 			PlayerLoop.Run(1);
 			Assert.True(Shown("Confirmation(Clone)"));
+			Assert.StartsWith("the tap lands on Cover", game.Run("tap", "Pack1/Item(Clone)/Buy"));
+			Assert.False(Shown("Popup"));
 			Tap(game, "Accept");
 			PlayerLoop.Run(1);
 			Assert.False(Shown("Confirmation(Clone)"));
