@@ -7,9 +7,6 @@ using UnityEngine;
 public class Emcee : Character {
     private static Emcee instance;
 
-    /// <summary>
-    /// Found among the children when not set.
-    /// </summary>
     public EmceeRig rig;
 
     public static Emcee GetInstance() {
@@ -52,13 +49,8 @@ public class Emcee : Character {
     }
 
     private void Say(string text) {
-        if(rig == null) {
-            rig = GetComponentInChildren<EmceeRig>();
-        }
-        if(rig != null) {
-            rig.SetSpeechBubbleText(text ?? "");
-            // The rig keeps showing and hiding to itself; messages reach its private methods.
-            rig.SendMessage(text == null ? "HideSpeechBubble" : "ShowSpeechBubble");
-        }
+        rig.SetSpeechBubbleText(text ?? "");
+        // The rig keeps showing and hiding to itself; messages reach its private methods.
+        rig.SendMessage(text == null ? "HideSpeechBubble" : "ShowSpeechBubble");
     }
 }

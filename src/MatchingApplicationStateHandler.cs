@@ -10,12 +10,6 @@ public class MatchingApplicationStateHandler : ApplicationStateHandler
 	// first one found is kept for every handler.
 	private static CameraMask cameraMask;
 
-	protected override void Start()
-	{
-		base.Start();
-		GetCameraMask();
-	}
-
 	protected MatchingGameController GetMatchingGameController()
 	{
 		return (MatchingGameController)GetGameController();

@@ -10,15 +10,11 @@ using UnityEngine;
 public class MatchingGameController : GameController
 {
     /// <summary>
-    /// Found in the scene when not set.
-    /// </summary>
-    public MatchingGameView view;
-
-    /// <summary>
     /// Seconds from one challenge's end to the next one's introduction.
     /// </summary>
-    public float challengeGap = 2f;
+    private float challengeGap = 2f;
 
+    private MatchingGameView view;
     private QuestConfig quest;
     private string questName;
     private int selectedRound;

@@ -28,11 +28,4 @@ public abstract class MatchingGameView : MatchingApplicationStateHandler, GameVi
 	/// The prefab of the bonus coin; it needs a Candidate and a CandidateMetadata.
 	/// </summary>
 	public abstract GameObject GetAwardPrefab();
-
-	protected override void OnActivate()
-	{
-		base.OnActivate();
-		// Nothing else lowers QuestComplete, so each play starts with it clear.
-		SetParameter("QuestComplete", false);
-	}
 }

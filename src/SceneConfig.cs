@@ -23,9 +23,6 @@ public class SceneConfig : MonoBehaviour {
 	}
 
 	public Behavior[] behaviors;
-	/// <summary>
-	/// When not set, the first GameplayCartridge in this scene's hierarchy.
-	/// </summary>
 	public GameplayCartridge gameplayCartridge;
 
 	/// <summary>
@@ -48,9 +45,6 @@ public class SceneConfig : MonoBehaviour {
 	/// </summary>
 	public static GameplayCartridge GetGameplayCartridge() {
 		SceneConfig config = (SceneConfig)FindObjectOfType(typeof(SceneConfig));
-		if(config == null) {
-			return null;
-		}
-		return config.gameplayCartridge != null ? config.gameplayCartridge : config.GetComponentInChildren<GameplayCartridge>();
+		return config != null ? config.gameplayCartridge : null;
 	}
 }

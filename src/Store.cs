@@ -167,15 +167,8 @@ public class Store
         Notify(itemId);
     }
 
-    /// <summary>
-    /// Listeners destroyed without deregistering are dropped.
-    /// </summary>
     private void Notify(string itemId)
     {
-        foreach (StoreEventListener listener in listeners.ToArray())
-        {
-            if (listener is Object && (Object)listener == null) listeners.Remove(listener);
-            else listener.OnStoreItemChanged(itemId);
-        }
+        foreach (StoreEventListener listener in listeners.ToArray()) listener.OnStoreItemChanged(itemId);
     }
 }

@@ -113,7 +113,7 @@ public class ComponentTests {
 		Input.SetTouches(Finger(0, TouchPhase.Moved, 80), Finger(1, TouchPhase.Moved, 180));
 		PlayerLoop.Frame();
 		Input.SetTouches();
-		Assert.Equal(2f, camera.transform.eulerAngles.x, 3);    // a tenth of the 20 px drift
+		Assert.Equal(2f, camera.transform.rotation.eulerAngles.x, 3);    // a tenth of the 20 px drift
 		PlayerLoop.Run(5);
 		Input.SetAcceleration(Vector3.zero);
 		Assert.Equal(4f, tilted.localEulerAngles.y, 2);

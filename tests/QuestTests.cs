@@ -37,6 +37,15 @@ public class QuestTests {
 		game.WaitFor("Gameplay");
 	}
 
+	/// <summary>
+	/// Plays Canyon's first round until its first carrier floats past.
+	/// </summary>
+	static void PlayUntilACarrierFloats(Game game) {
+		ToMap(game, "Canyon");
+		Play(game, 1);
+		while(Carriers().Count == 0) PlayerLoop.Frame();
+	}
+
 	static List<UnderSeaCandidate> Carriers() {
 		return Object.FindObjectsOfType(typeof(UnderSeaCandidate)).Cast<UnderSeaCandidate>().ToList();
 	}
@@ -136,9 +145,7 @@ public class QuestTests {
 	[Fact]
 	public void PlayAnswersRightAndWrongWithHintsCoinsAndScore() {
 		using(Game game = new Game()) {
-			ToMap(game, "Canyon");
-			Play(game, 1);
-			while(Carriers().Count == 0) PlayerLoop.Frame();
+			PlayUntilACarrierFloats(game);
 			Vector3 first = Carriers()[0].transform.position;
 			Assert.Contains(Object.FindObjectsOfType(typeof(Spawner)), s => Vector3.Distance(((Spawner) s).transform.position, first) < 0.2f);
 			PlayerLoop.Run(2);
@@ -196,9 +203,7 @@ public class QuestTests {
 	[Fact]
 	public void PauseStopsPlayResumeGoesOnAbortReturnsToTheMap() {
 		using(Game game = new Game()) {
-			ToMap(game, "Canyon");
-			Play(game, 1);
-			while(Carriers().Count == 0) PlayerLoop.Frame();
+			PlayUntilACarrierFloats(game);
 			game.Tap("PauseButton");
 			Assert.True(Shown("InGameMenu(Clone)") && Controller.IsPaused());
 			List<UnderSeaCandidate> carriers = Carriers();

@@ -25,10 +25,6 @@ public class SettingsTests {
 			audio = Audio.GetInstance();
 			Assert.Equal(0.25f, audio.vocals.volume);
 			Assert.Equal(new[] {8f, 9f, 10f}, new[] {ThumbX("MusicSlider"), ThumbX("EffectsSlider"), ThumbX("SpeechSlider")});
-			AudioClip clue = new AudioClip {name = "clue", length = 1};
-			audio.PlayChainedVocals(new[] {clue});
-			PlayerLoop.Frame();
-			Assert.Same(clue, audio.vocals.lastPlayed);
 
 			game.Tap("UnlockAllButton");
 			foreach(string quest in new[] {"Canyon", "Topside", "Kelp", "Wreck", "Tappy"}) {

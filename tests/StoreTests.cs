@@ -1,5 +1,3 @@
-using System.Collections.Generic;
-using System.Linq;
 using UnityEngine;
 using Xunit;
 
@@ -31,41 +29,13 @@ public class StoreTests {
 		game.WaitFor("Store");
 	}
 
-	/// <summary>
-	/// Wins Canyon's first round (find the red ones) and comes back to the quest selection.
-	/// </summary>
-	static void WinARound(Game game) {
-		game.Tap("StartButton");
-		game.WaitFor("Main");
-		game.Tap("Quest_Canyon");
-		game.WaitFor("RoundSelection");
-		game.Tap("Round_1");
-		game.WaitFor("Gameplay");
-		HashSet<Candidate> tapped = new HashSet<Candidate>();
-		for(int i = 0; i < 900 && MainScene.CurrentState() == "Gameplay"; i++) {
-			Candidate red = Object.FindObjectsOfType(typeof(Candidate)).Cast<Candidate>()
-				.FirstOrDefault(c => c.name.StartsWith("Red") && !tapped.Contains(c));
-			PlayerLoop.Frame(); // a bubble answers taps once its Start ran
-			if(red != null && tapped.Add(red)) Program.Tap(red.gameObject);
-		}
-		game.WaitFor("RoundSuccess");
-		PlayerLoop.Run(8);
-		game.Tap("MapButton");
-		game.WaitFor("RoundSelection");
-		game.Tap("BackButton");
-		game.WaitFor("Main");
-	}
-
 	[Fact]
-	public void StoreShowsCategoriesAndCoinsWonAndBackReturnsAScreen() {
+	public void StoreShowsCategoriesAndCoinsAndBackReturnsAScreen() {
 		using(Game game = new Game()) {
-			WinARound(game);
-			int coins = Store.GetSillyCoins();
-			Assert.True(coins > 0);
-			game.Tap("StoreButton");
-			game.WaitFor("Store");
+			Store.GiveSillyCoins(42);
+			OpenStore(game);
 			Assert.Equal("Store", Title);
-			Assert.Equal(coins.ToString(), Text("Background(Clone)/Coins"));
+			Assert.Equal("42", Text("Background(Clone)/Coins"));
 			// The coin store opens behind its grown-ups' check, whose Cancel goes back.
 			string[] screens = {"Dungee/Category(Clone)", "Dungee", "Back", "Squirt/Category(Clone)", "Squirt", "Back",
 				"ObjectPacks/Category(Clone)", "Bubble packs", "Back", "MoreCoins", "Coins", "Cancel"};

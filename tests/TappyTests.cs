@@ -39,11 +39,11 @@ public class TappyTests {
 			Assert.InRange(fallen.x - start.x, -2.6f, -2.4f);
 			Assert.InRange(fallen.y, start.y - 0.7f, start.y - 0.5f);
 			Assert.Equal(fallen.x, CameraX());
-			Assert.InRange(Body().eulerAngles.z, 100f, 180f);
+			Assert.InRange(Body().rotation.eulerAngles.z, 100f, 180f);
 			TapScreen();
 			PlayerLoop.Run(0.2f);
 			Assert.True(Body().position.y > fallen.y + 0.8f);
-			Assert.InRange(Body().eulerAngles.z, 0f, 80f);
+			Assert.InRange(Body().rotation.eulerAngles.z, 0f, 80f);
 		}
 	}
 

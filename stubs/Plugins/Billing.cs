@@ -29,11 +29,6 @@ public static class Billing
     /// </summary>
     public static bool paysPurchases = false;
 
-    /// <summary>
-    /// Ids of every purchase asked for, oldest first.
-    /// </summary>
-    public static readonly List<string> purchases = new List<string>();
-
     private static readonly Dictionary<string, PurchasableItem> catalogue = new Dictionary<string, PurchasableItem>();
 
     /// <summary>
@@ -44,19 +39,11 @@ public static class Billing
         foreach (PurchasableItem item in items) catalogue[item.Id] = item;
     }
 
-    public static PurchasableItem GetPurchasableItemById(string id)
-    {
-        PurchasableItem item;
-        catalogue.TryGetValue(id, out item);
-        return item;
-    }
-
     /// <summary>
     /// Answers at once: onPaid when paid, else onFailed with a reason.
     /// </summary>
     public static void Purchase(PurchasableItem item, Action<PurchasableItem> onPaid, Action<PurchasableItem, string> onFailed)
     {
-        purchases.Add(item.Id);
         if (!catalogue.ContainsKey(item.Id)) onFailed(item, "The item is not available.");
         else if (!paysPurchases) onFailed(item, "The payment was not made.");
         else onPaid(item);

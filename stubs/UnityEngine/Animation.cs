@@ -39,9 +39,7 @@ namespace UnityEngine
             return true;
         }
 
-        /// <summary>Fades are instant here; CrossFade stops the others, Blend leaves them playing.</summary>
-        public void CrossFade(string animation, float fadeLength = 0.3f) { Play(animation); }
-
+        /// <summary>The fade is instant here; the other clips keep playing.</summary>
         public void Blend(string animation, float targetWeight = 1f, float fadeLength = 0.3f)
         {
             if (!Has(animation)) return;
@@ -56,15 +54,6 @@ namespace UnityEngine
             float t;
             var clip = GetClip(name);
             return clip != null && Started().TryGetValue(name, out t) && Time.time - t < clip.length;
-        }
-
-        public bool isPlaying
-        {
-            get
-            {
-                foreach (var n in Started().Keys) if (IsPlaying(n)) return true;
-                return false;
-            }
         }
 
         bool Has(string animation)

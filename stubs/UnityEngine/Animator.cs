@@ -52,19 +52,11 @@ namespace UnityEngine
         public List<AnimatorTransition> transitions = new List<AnimatorTransition>();
     }
 
-    [System.Serializable]
-    public class AnimatorControllerParameter
-    {
-        public string name;
-        public float defaultValue;                  // bools as 0/1
-    }
-
     /// <summary>A one-layer ("Base Layer") state graph; the first state is the default.
-    /// Parameters need not be declared: undeclared ones start at 0/false.</summary>
+    /// Parameters start at 0/false.</summary>
     public class AnimatorController : RuntimeAnimatorController
     {
         public List<AnimatorState> states = new List<AnimatorState>();
-        public List<AnimatorControllerParameter> parameters = new List<AnimatorControllerParameter>();
 
         public AnimatorState AddState(string name, float length = 1f)
         {
@@ -79,11 +71,6 @@ namespace UnityEngine
             FindState(from).transitions.Add(t);
             return t;
         }
-
-
-        public void AddParameter(string name, float defaultValue) { parameters.Add(new AnimatorControllerParameter { name = name, defaultValue = defaultValue }); }
-        public void AddParameter(string name, int defaultValue) { AddParameter(name, (float)defaultValue); }
-        public void AddParameter(string name, bool defaultValue) { AddParameter(name, defaultValue ? 1f : 0f); }
 
         AnimatorTransition NewTransition(string to, AnimatorCondition[] conditions)
         {
@@ -101,14 +88,10 @@ namespace UnityEngine
     public struct AnimatorStateInfo
     {
         public int nameHash { get; internal set; }  // StringToHash("Base Layer.<State>")
-        public float normalizedTime { get; internal set; }
-        public float length { get; internal set; }
 
-        internal AnimatorStateInfo(AnimatorState s, float normalizedTime)
+        internal AnimatorStateInfo(AnimatorState s)
         {
             nameHash = Animator.StringToHash("Base Layer." + s.name);
-            this.normalizedTime = normalizedTime;
-            length = s.length;
         }
     }
 
@@ -141,21 +124,15 @@ namespace UnityEngine
 
         public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex)
         {
-            return Ready() ? new AnimatorStateInfo(current, normalizedTime) : new AnimatorStateInfo();
+            return Ready() ? new AnimatorStateInfo(current) : new AnimatorStateInfo();
         }
 
         public void SetBool(string name, bool value) { Set(StringToHash(name), value ? 1f : 0f); }
         public void SetBool(int id, bool value) { Set(id, value ? 1f : 0f); }
         public bool GetBool(string name) { return Get(StringToHash(name)) != 0f; }
-        public bool GetBool(int id) { return Get(id) != 0f; }
         public void SetInteger(string name, int value) { Set(StringToHash(name), value); }
-        public void SetInteger(int id, int value) { Set(id, value); }
         public int GetInteger(string name) { return (int)Get(StringToHash(name)); }
-        public int GetInteger(int id) { return (int)Get(id); }
         public void SetFloat(string name, float value) { Set(StringToHash(name), value); }
-        public void SetFloat(int id, float value) { Set(id, value); }
-        public float GetFloat(string name) { return Get(StringToHash(name)); }
-        public float GetFloat(int id) { return Get(id); }
 
         void Set(int id, float v) { Ready(); Values()[id] = v; }
 
@@ -176,8 +153,6 @@ namespace UnityEngine
                 ready = true;
                 graph = m_Controller as AnimatorController;
                 values = new Dictionary<int, float>();
-                if (graph != null)
-                    foreach (var p in graph.parameters) values[StringToHash(p.name)] = p.defaultValue;
                 if (old != null) foreach (var kv in old) values[kv.Key] = kv.Value;
                 current = graph != null && graph.states.Count > 0 ? graph.states[0] : null;
                 normalizedTime = 0f;

@@ -1,11 +1,8 @@
-// Stand-in for Unity's engine: Application (levels, URLs, platform, log callback) and AsyncOperation.
+// Stand-in for Unity's engine: Application (levels, URLs, log callback) and AsyncOperation.
 using System.Collections.Generic;
-using System.Runtime.InteropServices;
 
 namespace UnityEngine
 {
-    public enum RuntimePlatform { OSXEditor = 0, OSXPlayer = 1, WindowsPlayer = 2, WindowsEditor = 7, IPhonePlayer = 8, Android = 11, LinuxPlayer = 13 }
-
     /// <summary>A level load: progress stops at 0.9 until allowSceneActivation; the level loads at
     /// the start of the next frame after that.</summary>
     public class AsyncOperation : YieldInstruction
@@ -25,27 +22,12 @@ namespace UnityEngine
         /// <summary>What Application.OpenURL was asked to open, in order (the platform's part).</summary>
         public static List<string> openedURLs = new List<string>();
 
-        public static string loadedLevelName { get; internal set; } = "";
         public static int targetFrameRate { get; set; }
-        public static RuntimePlatform platform
-        {
-            get
-            {
-                if (RuntimeInformation.IsOSPlatform(OSPlatform.Windows)) return RuntimePlatform.WindowsPlayer;
-                return RuntimeInformation.IsOSPlatform(OSPlatform.OSX) ? RuntimePlatform.OSXPlayer : RuntimePlatform.LinuxPlayer;
-            }
-        }
 
         public static void OpenURL(string url) { openedURLs.Add(url); }
         public static void RegisterLogCallback(LogCallback handler) { logCallback = handler; }
 
-        /// <summary>The level (a builder registered with PlayerLoop.RegisterLevel) loads at the next frame.</summary>
-        public static void LoadLevel(string name)
-        {
-            AsyncOperation op = LoadLevelAsync(name);
-            if (op != null) op.progress = 0.9f;
-        }
-
+        /// <summary>The level is a builder registered with PlayerLoop.RegisterLevel.</summary>
         public static AsyncOperation LoadLevelAsync(string name)
         {
             if (!PlayerLoop.levels.ContainsKey(name))

@@ -1,8 +1,6 @@
 // Stand-in for Unity's engine: Component, Behaviour and MonoBehaviour (lifecycle state, coroutines, forwarding).
-using System;
 using System.Collections;
 using System.Collections.Generic;
-using System.Reflection;
 
 namespace UnityEngine
 {
@@ -36,15 +34,10 @@ namespace UnityEngine
             go.components.Remove(this);
         }
 
-        public Component GetComponent(Type type) { return go.GetComponent(type); }
         public T GetComponent<T>() { return go.GetComponent<T>(); }
-        public Component[] GetComponents(Type type) { return go.GetComponents(type); }
         public T[] GetComponents<T>() { return go.GetComponents<T>(); }
-        public Component GetComponentInChildren(Type type) { return go.GetComponentInChildren(type); }
         public T GetComponentInChildren<T>() { return go.GetComponentInChildren<T>(); }
-        public Component[] GetComponentsInChildren(Type type, bool includeInactive = false) { return go.GetComponentsInChildren(type, includeInactive); }
         public T[] GetComponentsInChildren<T>(bool includeInactive = false) { return go.GetComponentsInChildren<T>(includeInactive); }
-        public T GetComponentInParent<T>() { return go.GetComponentInParent<T>(); }
 
         public void SendMessage(string methodName) { go.SendMessage(methodName); }
         public void SendMessage(string methodName, object value) { go.SendMessage(methodName, value); }
@@ -54,10 +47,6 @@ namespace UnityEngine
         public void SendMessageUpwards(string methodName, object value) { go.SendMessageUpwards(methodName, value); }
         public void SendMessageUpwards(string methodName, SendMessageOptions options) { go.SendMessageUpwards(methodName, options); }
         public void SendMessageUpwards(string methodName, object value, SendMessageOptions options) { go.SendMessageUpwards(methodName, value, options); }
-        public void BroadcastMessage(string methodName) { go.BroadcastMessage(methodName); }
-        public void BroadcastMessage(string methodName, object value) { go.BroadcastMessage(methodName, value); }
-        public void BroadcastMessage(string methodName, SendMessageOptions options) { go.BroadcastMessage(methodName, options); }
-        public void BroadcastMessage(string methodName, object value, SendMessageOptions options) { go.BroadcastMessage(methodName, value, options); }
 
         // Unity 4 shortcuts.
         public Renderer renderer { get { return go.renderer; } }
@@ -86,31 +75,7 @@ namespace UnityEngine
     {
         internal readonly List<Coroutine> routines = new List<Coroutine>();
 
-        public Coroutine StartCoroutine(IEnumerator routine) { return Coroutines.Start(this, routine, null); }
-        public Coroutine StartCoroutine(string methodName) { return StartCoroutine(methodName, null); }
-        public Coroutine StartCoroutine(string methodName, object value)
-        {
-            object[] args;
-            MethodInfo m = PlayerLoop.FindMessage(GetType(), methodName, value, out args);
-            if (m == null || !typeof(IEnumerator).IsAssignableFrom(m.ReturnType))
-            {
-                Debug.LogError("Coroutine '" + methodName + "' couldn't be started!");
-                return null;
-            }
-            IEnumerator routine;
-            try { routine = (IEnumerator)m.Invoke(this, args); }
-            catch (TargetInvocationException e) { Debug.LogException(e.InnerException); return null; }
-            return Coroutines.Start(this, routine, methodName);
-        }
-
-        public void StopCoroutine(string methodName)
-        {
-            foreach (Coroutine co in routines.ToArray()) if (co.method == methodName) Coroutines.Stop(co);
-        }
-        public void StopCoroutine(IEnumerator routine)
-        {
-            foreach (Coroutine co in routines.ToArray()) if (co.routine == routine) Coroutines.Stop(co);
-        }
+        public Coroutine StartCoroutine(IEnumerator routine) { return Coroutines.Start(this, routine); }
         public void StopAllCoroutines() { Coroutines.StopAll(this); }
     }
 }

@@ -16,27 +16,24 @@ namespace UnityEngine
     public sealed class WaitForFixedUpdate : YieldInstruction { }
     public sealed class WaitForEndOfFrame : YieldInstruction { }
 
-    /// <summary>A running coroutine; yielding it waits until it finishes.</summary>
+    /// <summary>A running coroutine.</summary>
     public sealed class Coroutine : YieldInstruction
     {
         internal IEnumerator routine;
         internal MonoBehaviour owner;
-        internal string method;
         internal bool done;
-        internal Coroutine waiter;      // the coroutine that yielded this one
         internal int phase, due;        // phase to resume in; frame (or fixed step) number from which it may
         internal double at;             // WaitForSeconds: Time.time to reach
-        internal AsyncOperation op;
         internal Coroutine() { }
     }
 
     internal static class Coroutines
     {
-        internal const int Update = 0, Fixed = 1, EndOfFrame = 2, Nested = 3;
+        internal const int Update = 0, Fixed = 1, EndOfFrame = 2;
         static readonly List<Coroutine> running = new List<Coroutine>();
 
         /// <summary>Runs the routine to its first yield at once, as Unity does.</summary>
-        internal static Coroutine Start(MonoBehaviour owner, IEnumerator routine, string method)
+        internal static Coroutine Start(MonoBehaviour owner, IEnumerator routine)
         {
             if (routine == null) { Debug.LogError("Coroutine couldn't be started: the routine is null."); return null; }
             if (owner.destroyed || owner.go == null || !owner.go.inScene || !owner.go.activeInHierarchy)
@@ -44,7 +41,7 @@ namespace UnityEngine
                 Debug.LogError("Coroutine couldn't be started because the the game object '" + owner.name + "' is inactive!");
                 return null;
             }
-            Coroutine co = new Coroutine { routine = routine, owner = owner, method = method };
+            Coroutine co = new Coroutine { routine = routine, owner = owner };
             owner.routines.Add(co);
             running.Add(co);
             Step(co);
@@ -60,9 +57,6 @@ namespace UnityEngine
             if (!more)
             {
                 Stop(co);
-                Coroutine w = co.waiter;
-                co.waiter = null;
-                if (w != null && !w.done) Step(w);  // the parent goes on in the same frame
                 return;
             }
             Schedule(co, co.routine.Current);
@@ -74,8 +68,6 @@ namespace UnityEngine
             co.phase = Update;
             co.due = frame + 1;                 // null and anything else: next frame, after Update
             co.at = 0;
-            co.op = null;
-            Coroutine child = y as Coroutine;
             if (y is WaitForSeconds) co.at = Time.Now + ((WaitForSeconds)y).seconds;
             else if (y is WaitForFixedUpdate) { co.phase = Fixed; co.due = PlayerLoop.fixedSteps + 1; }
             else if (y is WaitForEndOfFrame)
@@ -83,8 +75,6 @@ namespace UnityEngine
                 co.phase = EndOfFrame;
                 co.due = PlayerLoop.inFrame && !PlayerLoop.inEndOfFrame ? frame : frame + 1;
             }
-            else if (child != null && !child.done) { co.phase = Nested; child.waiter = co; }
-            else if (y is AsyncOperation) co.op = (AsyncOperation)y;
         }
 
         internal static void Resume(int phase)
@@ -96,7 +86,7 @@ namespace UnityEngine
                 bool ready;
                 if (phase == Fixed) ready = PlayerLoop.fixedSteps >= co.due;
                 else if (phase == EndOfFrame) ready = PlayerLoop.frameCount >= co.due;
-                else ready = PlayerLoop.frameCount >= co.due && Time.now >= co.at - 1e-5 && (co.op == null || co.op.isDone);
+                else ready = PlayerLoop.frameCount >= co.due && Time.now >= co.at - 1e-5;
                 if (ready) Step(co);
             }
         }

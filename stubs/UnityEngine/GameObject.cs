@@ -32,7 +32,6 @@ namespace UnityEngine
         public Transform transform { get { return tr; } }
         public GameObject gameObject { get { return this; } }
         public string tag { get { return tagName; } set { tagName = value; } }
-        public int layer { get; set; }
         public bool activeSelf { get { return selfActive; } }
         public bool activeInHierarchy
         {
@@ -141,17 +140,6 @@ namespace UnityEngine
         }
         public T[] GetComponentsInChildren<T>(bool includeInactive = false) { return Typed<T>(Search(typeof(T), true, includeInactive, true), null); }
 
-        public T GetComponentInParent<T>()
-        {
-            for (Transform t = tr; t != null; t = t.parentTr)
-            {
-                if (!t.gameObject.activeInHierarchy) continue;
-                Component c = t.gameObject.GetComponent(typeof(T));
-                if (c != null) return (T)(object)c;
-            }
-            return default(T);
-        }
-
         List<Component> Search(Type type, bool children, bool includeInactive, bool all)
         {
             var objects = new List<GameObject>();
@@ -211,9 +199,6 @@ namespace UnityEngine
             Deliver(chain, methodName, value, options);
         }
 
-        public void BroadcastMessage(string methodName) { BroadcastMessage(methodName, null, SendMessageOptions.RequireReceiver); }
-        public void BroadcastMessage(string methodName, object value) { BroadcastMessage(methodName, value, SendMessageOptions.RequireReceiver); }
-        public void BroadcastMessage(string methodName, SendMessageOptions options) { BroadcastMessage(methodName, null, options); }
         public void BroadcastMessage(string methodName, object value, SendMessageOptions options)
         {
             var tree = new List<GameObject>();

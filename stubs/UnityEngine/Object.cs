@@ -128,7 +128,6 @@ namespace UnityEngine
         {
             GameObject go = GameObject.CreateAsset(src.name);
             go.tag = src.tag;
-            go.layer = src.layer;
             go.selfActive = src.selfActive;
             Transform t = go.transform, st = src.transform;
             t.localPosition = st.localPosition;

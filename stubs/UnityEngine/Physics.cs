@@ -1,4 +1,4 @@
-// Stand-in for Unity's engine: box and sphere colliders (world-axis aligned, rotation ignored), trigger overlap, raycasts, simple rigidbodies.
+// Stand-in for Unity's engine: box and sphere colliders (world-axis aligned, rotation ignored), trigger overlap, raycasts, rigidbodies that mark what triggers touch.
 using System.Collections.Generic;
 
 namespace UnityEngine
@@ -36,14 +36,12 @@ namespace UnityEngine
         public Vector3 point { get; internal set; }
         public float distance { get; internal set; }
         public Transform transform { get { return collider != null ? collider.transform : null; } }
-        public Rigidbody rigidbody { get { return collider != null ? collider.attachedRigidbody : null; } }
     }
 
+    /// <summary>Nothing moves it here (the game's bodies are kinematic); a trigger touches only colliders with one.</summary>
     public class Rigidbody : Component
     {
-        public Vector3 velocity;
         public bool isKinematic;
-        public bool useGravity = true;
     }
 
     public abstract class Collider : Component
@@ -131,32 +129,20 @@ namespace UnityEngine
 
     public class Physics
     {
-        public static Vector3 gravity = new Vector3(0f, -9.81f, 0f);
-        const int IgnoreRaycastLayer = 2;
-
-        public static bool Raycast(Ray ray, out RaycastHit hitInfo) { return Raycast(ray, out hitInfo, float.PositiveInfinity); }
-
-        /// <summary>Nearest hit among active colliders, triggers included (Unity's default), layer "Ignore Raycast" skipped.</summary>
-        public static bool Raycast(Ray ray, out RaycastHit hitInfo, float distance)
+        /// <summary>Nearest hit among active colliders, triggers included (Unity's default).</summary>
+        public static bool Raycast(Ray ray, out RaycastHit hitInfo)
         {
             hitInfo = new RaycastHit();
-            float best = distance;
+            float best = float.PositiveInfinity;
             bool hit = false;
             foreach (var c in LiveColliders())
             {
-                if (c.gameObject.layer == IgnoreRaycastLayer) continue;
                 float t = c.Cast(ray);
                 if (t < 0f || t > best) continue;
                 best = t; hit = true;
                 hitInfo = new RaycastHit { collider = c, distance = t, point = ray.GetPoint(t) };
             }
             return hit;
-        }
-
-        public static bool Raycast(Ray ray, float distance = float.PositiveInfinity)
-        {
-            RaycastHit h;
-            return Raycast(ray, out h, distance);
         }
 
         static HashSet<(Collider, Collider)> touching = new HashSet<(Collider, Collider)>(new PairComparer());
@@ -169,22 +155,12 @@ namespace UnityEngine
         }
 
         /// <summary>
-        /// Called by PlayerLoop after each FixedUpdate step: moves non-kinematic rigidbodies, then
-        /// sends OnTriggerEnter/Stay/Exit(Collider other) to both objects (and to an ancestor
-        /// holding the Rigidbody) for overlapping pairs where one is a trigger and one has a
-        /// Rigidbody, as in Unity. A pair that ends because an object was destroyed, deactivated or
-        /// its collider disabled gets no Exit.
+        /// Called by PlayerLoop after each FixedUpdate step: sends OnTriggerEnter(Collider other) to
+        /// both objects (and to an ancestor holding the Rigidbody) for pairs that begin to overlap,
+        /// where one is a trigger and one has a Rigidbody, as in Unity.
         /// </summary>
         internal static void Simulate()
         {
-            float dt = Time.fixedDeltaTime;
-            foreach (Rigidbody r in Object.FindObjectsOfType(typeof(Rigidbody)))
-            {
-                if (r.isKinematic || !r.gameObject.activeInHierarchy) continue;
-                if (r.useGravity) r.velocity += gravity * dt;
-                r.transform.position += r.velocity * dt;
-            }
-
             var cols = LiveColliders();
             var now = new HashSet<(Collider, Collider)>(new PairComparer());
             for (int i = 0; i < cols.Count; i++)
@@ -196,10 +172,8 @@ namespace UnityEngine
                     if ((object)ra == null && (object)rb == null || ReferenceEquals(ra, rb)) continue;
                     if (!Overlap(a, b)) continue;
                     now.Add((a, b));
-                    Send(touching.Contains((a, b)) ? "OnTriggerStay" : "OnTriggerEnter", a, b);
+                    if (!touching.Contains((a, b))) Send("OnTriggerEnter", a, b);
                 }
-            foreach (var p in touching)
-                if (!now.Contains(p) && p.Item1.Live && p.Item2.Live) Send("OnTriggerExit", p.Item1, p.Item2);
             touching = now;
         }
 

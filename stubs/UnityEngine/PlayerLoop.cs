@@ -19,7 +19,7 @@ namespace UnityEngine
         internal static bool inFrame, inEndOfFrame;
         internal static int fixedSteps;
 
-        /// <summary>Application.LoadLevel/LoadLevelAsync(name) will call build() to create the level's objects.</summary>
+        /// <summary>Application.LoadLevelAsync(name) will call build() to create the level's objects.</summary>
         public static void RegisterLevel(string name, Action build) { levels[name] = build; }
 
         /// <summary>Runs frames until `seconds` of simulated time have passed.</summary>
@@ -84,7 +84,6 @@ namespace UnityEngine
             Time.now = Time.fixedNow = Time.levelStart = 0;
             Time.inFixedStep = false;
             frameCount = fixedSteps = 0;
-            Application.loadedLevelName = "";
         }
 
         static bool Unlisted(Component c)
@@ -103,7 +102,6 @@ namespace UnityEngine
                 loads.Remove(op);
                 DestroyRoots();
                 Time.levelStart = Time.now;
-                Application.loadedLevelName = op.level;
                 levels[op.level]();
                 op.progress = 1f;
                 op.isDone = true;

@@ -130,12 +130,6 @@ namespace UnityEngine
             set { sharedMaterial = value; instanced = true; }
         }
 
-        public Material[] materials
-        {
-            get { Instance(); return (Material[])m_Materials.Clone(); }
-            set { m_Materials = (Material[])value.Clone(); instanced = true; }
-        }
-
         void Instance()
         {
             if (instanced) return;
@@ -170,21 +164,17 @@ namespace UnityEngine
     public class Light : Behaviour
     {
         public float intensity = 1f;
-        public Color color = Color.white;
     }
 
     [RequireComponent(typeof(MeshRenderer))]
     public class TextMesh : Component
     {
         public string text = "";
-        public Color color = Color.white;
     }
 
     public class GUITexture : Behaviour
     {
         public Rect pixelInset;
-        public Texture texture;
-        public Color color = new Color(0.5f, 0.5f, 0.5f, 0.5f);
     }
 
     public class GUI

@@ -13,8 +13,6 @@ namespace UnityEngine
 
         static readonly Dictionary<string, GameObject> cache = new Dictionary<string, GameObject>();
 
-        public static Object Load(string path) { return Load(path, typeof(Object)); }
-
         /// <summary>The prefab at root/path.json (cached), or its root's component when type is a Component type; null when missing.</summary>
         public static Object Load(string path, System.Type systemTypeInstance)
         {
@@ -28,8 +26,6 @@ namespace UnityEngine
             }
             return As(go, systemTypeInstance);
         }
-
-        public static Object[] LoadAll(string path) { return LoadAll(path, typeof(Object)); }
 
         /// <summary>root/path.json if it exists, else every prefab under folder root/path (recursively, in name order).</summary>
         public static Object[] LoadAll(string path, System.Type systemTypeInstance)
@@ -68,7 +64,7 @@ namespace UnityEngine
     class PrefabLoader
     {
         static readonly Dictionary<string, System.Type> types = new Dictionary<string, System.Type>();
-        static readonly HashSet<string> nodeKeys = new HashSet<string> { "name", "active", "tag", "layer", "position", "rotation", "scale", "components", "children" };
+        static readonly HashSet<string> nodeKeys = new HashSet<string> { "name", "active", "tag", "position", "rotation", "scale", "components", "children" };
 
         readonly string file;
         GameObject root;
@@ -107,7 +103,6 @@ namespace UnityEngine
             var go = GameObject.CreateAsset(name);
             if (parent != null) go.transform.Reparent(parent, false);
             if (e.TryGetProperty("tag", out v)) go.tag = (string)Convert(v, typeof(string), key + "tag");
-            if (e.TryGetProperty("layer", out v)) go.layer = (int)Convert(v, typeof(int), key + "layer");
             go.transform.localPosition = e.TryGetProperty("position", out v) ? (Vector3)Convert(v, typeof(Vector3), key + "position") : Vector3.zero;
             go.transform.localRotation = e.TryGetProperty("rotation", out v) ? (Quaternion)Convert(v, typeof(Quaternion), key + "rotation") : Quaternion.identity;
             go.transform.localScale = e.TryGetProperty("scale", out v) ? (Vector3)Convert(v, typeof(Vector3), key + "scale") : Vector3.one;
@@ -217,7 +212,6 @@ namespace UnityEngine
             {
                 if (t == typeof(Vector2) && c == 2) return new Vector2(n[0], n[1]);
                 if (t == typeof(Vector3) && c == 3) return new Vector3(n[0], n[1], n[2]);
-                if (t == typeof(Vector4) && c == 4) return new Vector4(n[0], n[1], n[2], n[3]);
                 if (t == typeof(Color) && (c == 3 || c == 4)) return new Color(n[0], n[1], n[2], c == 4 ? n[3] : 1f);
                 if (t == typeof(Rect) && c == 4) return new Rect(n[0], n[1], n[2], n[3]);
                 if (t == typeof(Quaternion) && c == 3) return Quaternion.Euler(n[0], n[1], n[2]);

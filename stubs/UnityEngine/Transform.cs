@@ -1,10 +1,9 @@
 // Stand-in for Unity's engine: Transform (local TRS, hierarchy, world conversions, Find by path).
-using System.Collections;
 using System.Collections.Generic;
 
 namespace UnityEngine
 {
-    public class Transform : Component, IEnumerable
+    public class Transform : Component
     {
         internal Transform parentTr;
         internal readonly List<Transform> children = new List<Transform>();
@@ -29,13 +28,8 @@ namespace UnityEngine
             get { return parentTr == null ? lr : parentTr.rotation * lr; }
             set { lr = parentTr == null ? value : Quaternion.Inverse(parentTr.rotation) * value; }
         }
-        public Vector3 eulerAngles { get { return rotation.eulerAngles; } set { rotation = Quaternion.Euler(value); } }
         /// <summary>Approximate, as Unity's: scales multiplied up the chain, rotation ignored.</summary>
         public Vector3 lossyScale { get { return parentTr == null ? ls : Vector3.Scale(parentTr.lossyScale, ls); } }
-
-        public Vector3 right { get { return rotation * Vector3.right; } }
-        public Vector3 up { get { return rotation * Vector3.up; } }
-        public Vector3 forward { get { return rotation * Vector3.forward; } }
 
         /// <summary>Setting it keeps the world position, rotation and scale, like Unity's.</summary>
         public Transform parent { get { return parentTr; } set { Reparent(value, true); } }
@@ -73,24 +67,12 @@ namespace UnityEngine
             Vector3 v = Quaternion.Inverse(lr) * (p - lp);
             return new Vector3(Div(v.x, ls.x), Div(v.y, ls.y), Div(v.z, ls.z));
         }
-        public Vector3 TransformDirection(Vector3 d) { return rotation * d; }
 
-        public void Translate(Vector3 translation) { Translate(translation, Space.Self); }
-        public void Translate(float x, float y, float z) { Translate(new Vector3(x, y, z), Space.Self); }
-        public void Translate(Vector3 translation, Space relativeTo)
-        {
-            position += relativeTo == Space.World ? translation : TransformDirection(translation);
-        }
+        /// <summary>Moves along the object's own axes.</summary>
+        public void Translate(float x, float y, float z) { position += rotation * new Vector3(x, y, z); }
 
-        public void Rotate(Vector3 eulerAngles) { Rotate(eulerAngles, Space.Self); }
-        public void Rotate(float x, float y, float z) { Rotate(new Vector3(x, y, z), Space.Self); }
-        public void Rotate(Vector3 eulerAngles, Space relativeTo)
-        {
-            Quaternion q = Quaternion.Euler(eulerAngles);
-            if (relativeTo == Space.Self) lr = lr * q; else rotation = q * rotation;
-        }
-
-        public Transform root { get { Transform t = this; while (t.parentTr != null) t = t.parentTr; return t; } }
+        /// <summary>Turns about the object's own axes.</summary>
+        public void Rotate(Vector3 eulerAngles) { lr = lr * Quaternion.Euler(eulerAngles); }
         public int childCount { get { return children.Count; } }
         public Transform GetChild(int index) { return children[index]; }
 
@@ -107,7 +89,5 @@ namespace UnityEngine
             }
             return t;
         }
-
-        public IEnumerator GetEnumerator() { return children.ToArray().GetEnumerator(); }
     }
 }
