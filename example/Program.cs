@@ -109,7 +109,7 @@ public static class Program {
 	/// Puts the mouse at the object's screen point; the object of the front-most collider there,
 	/// or null.
 	/// </summary>
-	static GameObject Under(GameObject target) {
+	public static GameObject Under(GameObject target) {
 		RaycastHit hit;
 		if(Camera.main == null) return null;
 		Input.SetMousePosition(Camera.main.WorldToScreenPoint(target.transform.position));

@@ -59,13 +59,14 @@ public class QuestTests {
 	static readonly HashSet<UnderSeaCandidate> tapped = new HashSet<UnderSeaCandidate>();
 
 	/// <summary>
-	/// Waits for a floating carrier that matches, taps it and returns it. A player sees a carrier
-	/// from the frame after it spawned.
+	/// Waits for a floating carrier that matches, with no other in front of it, taps it and returns
+	/// it. A player sees a carrier from the frame after it spawned.
 	/// </summary>
 	static UnderSeaCandidate TapOne(System.Func<UnderSeaCandidate, bool> match) {
 		List<UnderSeaCandidate> seen = new List<UnderSeaCandidate>();
 		for(float t = 0; t < 20 && State == "Gameplay"; t += PlayerLoop.frameTime) {
-			UnderSeaCandidate c = seen.FirstOrDefault(x => x != null && !tapped.Contains(x) && match(x));
+			UnderSeaCandidate c = seen.FirstOrDefault(x => x != null && !tapped.Contains(x) && match(x)
+				&& Program.Under(x.GetComponentInChildren<Candidate>().gameObject) == x.GetComponentInChildren<Candidate>().gameObject);
 			if(c != null) {
 				tapped.Add(c);
 				Program.Tap(c.GetComponentInChildren<Candidate>().gameObject);
