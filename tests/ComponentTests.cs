@@ -96,8 +96,8 @@ public class ComponentTests {
 		Assert.Equal(5f, board.intensity);
 	}
 
-	static Touch Finger(int id, TouchPhase phase, float x) {
-		return new Touch {fingerId = id, phase = phase, position = new Vector2(x, 100)};
+	static Touch Finger(TouchPhase phase, float x) {
+		return new Touch {phase = phase, position = new Vector2(x, 100)};
 	}
 
 	[Fact]
@@ -108,9 +108,9 @@ public class ComponentTests {
 		camera.gameObject.AddComponent<TouchControl>();
 		Transform tilted = new GameObject("Tilted").AddComponent<Tilt>().transform;
 		Input.SetAcceleration(new Vector3(2, 0, 0));
-		Input.SetTouches(Finger(0, TouchPhase.Began, 100), Finger(1, TouchPhase.Began, 200));
+		Input.SetTouches(Finger(TouchPhase.Began, 100), Finger(TouchPhase.Began, 200));
 		PlayerLoop.Frame();
-		Input.SetTouches(Finger(0, TouchPhase.Moved, 80), Finger(1, TouchPhase.Moved, 180));
+		Input.SetTouches(Finger(TouchPhase.Moved, 80), Finger(TouchPhase.Moved, 180));
 		PlayerLoop.Frame();
 		Input.SetTouches();
 		Assert.Equal(2f, camera.transform.rotation.eulerAngles.x, 3);    // a tenth of the 20 px drift

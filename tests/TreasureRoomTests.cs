@@ -12,8 +12,8 @@ public class TreasureRoomTests {
 		game.WaitFor("TreasureRoom");
 	}
 
-	static Touch Finger(int id, TouchPhase phase, Vector2 at, Vector2 from) {
-		return new Touch { fingerId = id, phase = phase, position = at, deltaPosition = at - from };
+	static Touch Finger(TouchPhase phase, Vector2 at, Vector2 from) {
+		return new Touch { phase = phase, position = at, deltaPosition = at - from };
 	}
 
 	[Fact]
@@ -40,16 +40,16 @@ public class TreasureRoomTests {
 
 			// Two fingers on it spread to twice their distance and turn a quarter counter-clockwise.
 			Vector2 c = Camera.main.WorldToScreenPoint(t.position), a = new Vector2(-32, 0), b = new Vector2(0, -64);
-			Input.SetTouches(Finger(0, TouchPhase.Began, c + a, c + a), Finger(1, TouchPhase.Began, c - a, c - a));
+			Input.SetTouches(Finger(TouchPhase.Began, c + a, c + a), Finger(TouchPhase.Began, c - a, c - a));
 			PlayerLoop.Frame();
-			Input.SetTouches(Finger(0, TouchPhase.Moved, c + b, c + a), Finger(1, TouchPhase.Moved, c - b, c - a));
+			Input.SetTouches(Finger(TouchPhase.Moved, c + b, c + a), Finger(TouchPhase.Moved, c - b, c - a));
 			PlayerLoop.Frame();
-			Input.SetTouches(Finger(0, TouchPhase.Ended, c + b, c + b), Finger(1, TouchPhase.Ended, c - b, c - b));
+			Input.SetTouches(Finger(TouchPhase.Ended, c + b, c + b), Finger(TouchPhase.Ended, c - b, c - b));
 			PlayerLoop.Frame();
 			// A finger on empty space selects nothing.
-			Input.SetTouches(Finger(0, TouchPhase.Began, Vector2.zero, Vector2.zero));
+			Input.SetTouches(Finger(TouchPhase.Began, Vector2.zero, Vector2.zero));
 			PlayerLoop.Frame();
-			Input.SetTouches(Finger(0, TouchPhase.Ended, Vector2.zero, Vector2.zero));
+			Input.SetTouches(Finger(TouchPhase.Ended, Vector2.zero, Vector2.zero));
 			PlayerLoop.Frame();
 			Input.SetTouches();
 			Assert.Equal(new Vector3(2, 2, 1), t.localScale);

@@ -33,9 +33,8 @@ namespace UnityEngine
 
     public static class Cursor
     {
-        /// <summary>No pointer is drawn: only remembers the texture.</summary>
-        public static void SetCursor(Texture2D texture, Vector2 hotspot, CursorMode cursorMode) { current = texture; }
-        internal static Texture2D current;
+        /// <summary>No pointer is drawn here.</summary>
+        public static void SetCursor(Texture2D texture, Vector2 hotspot, CursorMode cursorMode) { }
     }
 
     [AttributeUsage(AttributeTargets.Field)]
