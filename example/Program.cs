@@ -101,7 +101,7 @@ public static class Program {
 		GameObject taker = Under(target);
 		Press(taker);
 		Input.SetMousePosition(screenPoint);
-		PlayerLoop.Frame(() => { if(taker != null) taker.SendMessage("OnMouseDrag", SendMessageOptions.DontRequireReceiver); });
+		Frame(taker, "OnMouseDrag");
 		Release(taker);
 	}
 
@@ -118,12 +118,19 @@ public static class Program {
 
 	static void Press(GameObject taker) {
 		Input.SetMouseButton(0, true);
-		PlayerLoop.Frame(() => { if(taker != null) taker.SendMessage("OnMouseDown", SendMessageOptions.DontRequireReceiver); });
+		Frame(taker, "OnMouseDown");
 	}
 
 	static void Release(GameObject taker) {
 		Input.SetMouseButton(0, false);
-		PlayerLoop.Frame(() => { if(taker != null) taker.SendMessage("OnMouseUp", SendMessageOptions.DontRequireReceiver); });
+		Frame(taker, "OnMouseUp");
+	}
+
+	/// <summary>
+	/// Runs a frame whose mouse event, if a collider took the press, goes to its object.
+	/// </summary>
+	static void Frame(GameObject taker, string mouseEvent) {
+		PlayerLoop.Frame(() => { if(taker != null) taker.SendMessage(mouseEvent, SendMessageOptions.DontRequireReceiver); });
 	}
 
 	static bool Answers(GameObject o, string method) {

@@ -56,6 +56,8 @@ public class QuestTests {
 		return !IsCoin(c) && c.GetComponentInChildren<CandidateMetadata>().tags.Contains(Controller.GetCurrentChallenge().challengeName);
 	}
 
+	static GameObject Answer(UnderSeaCandidate c) { return c.GetComponentInChildren<Candidate>().gameObject; }
+
 	static readonly HashSet<UnderSeaCandidate> tapped = new HashSet<UnderSeaCandidate>();
 
 	/// <summary>
@@ -66,10 +68,10 @@ public class QuestTests {
 		List<UnderSeaCandidate> seen = new List<UnderSeaCandidate>();
 		for(float t = 0; t < 20 && State == "Gameplay"; t += PlayerLoop.frameTime) {
 			UnderSeaCandidate c = seen.FirstOrDefault(x => x != null && !tapped.Contains(x) && match(x)
-				&& Program.Under(x.GetComponentInChildren<Candidate>().gameObject) == x.GetComponentInChildren<Candidate>().gameObject);
+				&& Program.Under(Answer(x)) == Answer(x));
 			if(c != null) {
 				tapped.Add(c);
-				Program.Tap(c.GetComponentInChildren<Candidate>().gameObject);
+				Program.Tap(Answer(c));
 				return c;
 			}
 			seen = Carriers();
