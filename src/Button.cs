@@ -19,9 +19,9 @@ public class Button : PelnozoMonoBehaviour
         // Instantiate pop prefab
         if (popPrefab != null)
         {
-            // The pop effect spawns in the button's place and the button is destroyed.
+            // The pop effect spawns in the button's place; the button is destroyed once its click
+            // is handed on, so that its own wait for the click's sound is not cut short.
             Instantiate(popPrefab, gameObject.transform.position, gameObject.transform.rotation);
-            Destroy(gameObject);
         }
 
         // Needs both clip and sound; the message waits for the longer of the two.
@@ -36,5 +36,6 @@ public class Button : PelnozoMonoBehaviour
         }
 
         gameObject.SendMessageUpwards(onClickMessage);
+        if (popPrefab != null) Destroy(gameObject);
     }
 }

@@ -38,12 +38,12 @@ public class CameraMask : MonoBehaviour {
 
         while(true) {
             float percentComplete = ObjectUtil.EaseInOut(Mathf.Clamp((Time.time - startTime)/ duration, 0f, 1f));
+            c.a = Mathf.Lerp(startLevel, newLevel, percentComplete);
+            m.color = c; 
+
             if (percentComplete >= 1) {
                 break;
             }
-
-            c.a = Mathf.Lerp(startLevel, newLevel, percentComplete);
-            m.color = c; 
 
             yield return new WaitForFixedUpdate();
         }

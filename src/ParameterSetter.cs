@@ -17,7 +17,7 @@ public class ParameterSetter : MonoBehaviour {
         // parsed.
         object val = 
             !string.IsNullOrEmpty(intVal) ? System.Convert.ToInt32(intVal) : 
-            (!string.IsNullOrEmpty(boolVal) ? System.Convert.ToBoolean(boolVal) : System.Convert.ToSingle(floatVal));
+            (!string.IsNullOrEmpty(boolVal) ? (object)System.Convert.ToBoolean(boolVal) : System.Convert.ToSingle(floatVal));
 		// SendMessage takes one argument, so the name and value travel together as a pair.
 		destination.SendMessage("SetParameterMessage", new object[]{parameter, val});
 

@@ -139,12 +139,14 @@ public class PelnozoMonoBehaviour : MonoBehaviour {
             {
                 audioDuration += asset.audio.length;
             }
+            // The next asset starts once this one's longer part ends.
+            audioDuration = animationDuration = Mathf.Max(audioDuration, animationDuration);
         }
 
         // start one after another
         StartCoroutine(InternalPlayChain(assets, targetObject));
-        // Returns the larger of summed sound lengths and summed clip lengths; e.g. clips 1 and 2
-        // with sound 2.5 gives 3.
+        // Returns the sum of each asset's longer part; e.g. a clip of 2 then a sound of 2.5 gives
+        // 4.5.
         return Mathf.Max(audioDuration, animationDuration);
     }
 
