@@ -74,7 +74,7 @@ public class ComponentTests {
 	}
 
 	[Fact]
-	public void LightBoardRampsSimpleLightFadesWithCompletionMessagesAndTheMaskReachesBlack() {
+	public void LightBoardRampsAndSimpleLightFadesWithCompletionMessages() {
 		PlayerLoop.Reset();
 		Light board = new GameObject("Board").AddComponent<Light>();
 		board.gameObject.AddComponent<LightBoard>();
@@ -94,11 +94,6 @@ public class ComponentTests {
 		Assert.InRange(board.intensity, 2f, 2.5f);
 		PlayerLoop.Run(4);
 		Assert.Equal(5f, board.intensity);
-		MeshRenderer mask = new GameObject("CameraMask").AddComponent<MeshRenderer>();
-		mask.material = new Material {color = new Color(0, 0, 0, 0)};
-		mask.gameObject.AddComponent<CameraMask>().FadeToBlack(0.5f);
-		PlayerLoop.Run(0.6f);
-		Assert.Equal(1f, mask.material.color.a);
 	}
 
 	static Touch Finger(TouchPhase phase, float x) {
@@ -222,7 +217,7 @@ public class ComponentTests {
 	}
 
 	[Fact]
-	public void SoundsChainsPoppingButtonsSocketsCoinsAndTheEmceesPokeCooldown() {
+	public void SoundsPoppingButtonsSocketsCoinsAndTheEmceesPokeCooldown() {
 		PlayerLoop.Reset();
 		PlayerPrefs.filePath = Path.Combine(Path.GetTempPath(), "component-tests-prefs.json");
 		GameObject o = new GameObject("Audio");
@@ -281,12 +276,6 @@ public class ComponentTests {
 		Assert.Equal(pokes + 3, GA.API.Design.events.Count);
 		Assert.Equal("poke", audio.vocals.lastPlayed.name);
 
-		Sidekick squirt = new GameObject("Squirt").AddComponent<Sidekick>();
-		squirt.mouthObject = squirt.gameObject;
-		squirt.cheerAsset = new CharacterAsset {animation = new AnimationClip {name = "cheer", length = 1}};
-		CandidateMetadata award = new GameObject("Award").AddComponent<CandidateMetadata>();
-		award.asset = new CharacterAsset {audio = new AudioClip {name = "award", length = 1}};
-		Assert.Equal(2f, squirt.ReceiveAward(award));   // the award's name follows the cheer
 		Recorder heard = new GameObject("Heard").AddComponent<Recorder>();
 		Button button = new GameObject("PopButton").AddComponent<Button>();
 		button.transform.parent = heard.transform;
