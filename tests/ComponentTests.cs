@@ -13,8 +13,8 @@ public class Recorder : MonoBehaviour {
 }
 
 /// <summary>
-/// Job 14: the other components, called as their callers do, with the engine objects that Unity
-/// would give them.
+/// The other components, called as their callers do, with the engine objects that Unity would
+/// give them.
 /// </summary>
 public class ComponentTests {
 

@@ -4,8 +4,8 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// Jobs 2-9: quest selection, round map, round intro, play, pause, round success and failure,
-/// quest victory; all from the title through the example's scene.
+/// Quest selection, round map, round intro, play, pause, round success and failure, quest
+/// victory; all from the title through the example's scene.
 /// </summary>
 public class QuestTests {
 

@@ -2,7 +2,7 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// Job 12: the title's volume sliders, kept across runs, and unlock all; lite mode's scenes.
+/// The title's volume sliders, kept across runs, and unlock all; lite mode's scenes.
 /// </summary>
 public class SettingsTests {
 

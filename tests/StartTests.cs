@@ -2,7 +2,7 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// Job 1: the splash's progress bar, then the main scene and the title.
+/// The splash's progress bar, then the main scene and the title.
 /// </summary>
 public class StartTests {
 

@@ -2,7 +2,7 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// Job 11, the store, and the reset of job 12; all through the example's scene.
+/// The store, and the title's reset of the game; all through the example's scene.
 /// </summary>
 public class StoreTests {
 

@@ -3,7 +3,7 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// Job 13: Tappy, the sidekick flies on taps through the bubbles; a Death object fails the round.
+/// Tappy: the sidekick flies on taps through the bubbles; a Death object fails the round.
 /// </summary>
 public class TappyTests {
 

@@ -2,8 +2,8 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// Job 10: the treasure room shows the saved treasures, the new one at its spawn point; drag, pinch
-/// and twist; kept across runs.
+/// The treasure room shows the saved treasures, the new one at its spawn point; drag, pinch and
+/// twist; kept across runs.
 /// </summary>
 public class TreasureRoomTests {
 
