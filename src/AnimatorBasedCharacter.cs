@@ -40,8 +40,8 @@ public class AnimatorBasedCharacter : MonoBehaviour {
 			foreach(string name in names) {
 				// The text after the first period becomes the state name; the full name is hashed
 				// as the map key.
-				int lastIndexOfPeriod = name.IndexOf(".");
-				string stateName = name.Substring(lastIndexOfPeriod+1);
+				int indexOfPeriod = name.IndexOf(".");
+				string stateName = name.Substring(indexOfPeriod+1);
 				
 				AnimatorEvent anEvent = new AnimatorEvent();
 				anEvent.state = stateName;

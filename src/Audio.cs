@@ -176,12 +176,12 @@ public class Audio : MonoBehaviour {
 	/// Ramps the pitch linearly from its current value to newPitch over the duration.
 	/// </summary>
 	private IEnumerator ChangePitch(AudioSource activeSource, float duration, float newPitch) {
-		float desiredVolume = activeSource.pitch;
+		float startPitch = activeSource.pitch;
 		float startTime = Time.time;
 		while (true)
 		{
 			float percentComplete = Mathf.Clamp((Time.time - startTime) / duration, 0, 1);
-			activeSource.pitch = Mathf.Lerp(desiredVolume, newPitch, percentComplete);
+			activeSource.pitch = Mathf.Lerp(startPitch, newPitch, percentComplete);
 			if (percentComplete >= 1) 
 			{
 				break;

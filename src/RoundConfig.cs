@@ -37,15 +37,15 @@ public class RoundConfig {
     /**
      * Never select the same config twice in a row if it's possible to do otherwise.
      */
-    private ChallengeConfig[] SelectRandomChallenges(List<ChallengeConfig> priorRounds) {
+    private ChallengeConfig[] SelectRandomChallenges(List<ChallengeConfig> priorChallenges) {
 
 	// Don't select a config that's the same as the last round
 	List<ChallengeConfig> possibleConfigs = new List<ChallengeConfig>(challenges.Length);
 	possibleConfigs.AddRange(challenges);
 	// Prior challenges are excluded only when enough remain to fill every random slot. Example: 5
 	// challenges, 2 prior and 3 slots gives 5-2 ≥ 3, so they are excluded.
-	if(possibleConfigs.Count-priorRounds.Count >= randomChallengeConfigs.Length) {
-	    possibleConfigs.RemoveAll(item=>{return priorRounds.Contains(item);});
+	if(possibleConfigs.Count-priorChallenges.Count >= randomChallengeConfigs.Length) {
+	    possibleConfigs.RemoveAll(item=>{return priorChallenges.Contains(item);});
 	}
 
 	ShuffleBag<ChallengeConfig> bag = new ShuffleBag<ChallengeConfig>(possibleConfigs.Count);

@@ -27,12 +27,12 @@ public class SquirtStoreScene : StoreScene
         sellableHat.itemPrefab = squirtHatPrefab;
         sellableHat.storeItemId = "squirt_hat";
 
-        GameObject watermelon = (GameObject)Instantiate(sellableObjectPrefab.gameObject);
-        watermelon.transform.parent = transform.Find("Accessories/Beard");
-        watermelon.transform.localPosition = Vector3.zero;
-        SellableObject sellableWatermelon = watermelon.GetComponent<SellableObject>();
-        sellableWatermelon.itemPrefab = squirtDoRagPrefab;
-        sellableWatermelon.storeItemId = "squirt_doRag";
+        GameObject doRag = (GameObject)Instantiate(sellableObjectPrefab.gameObject);
+        doRag.transform.parent = transform.Find("Accessories/Beard");
+        doRag.transform.localPosition = Vector3.zero;
+        SellableObject sellableDoRag = doRag.GetComponent<SellableObject>();
+        sellableDoRag.itemPrefab = squirtDoRagPrefab;
+        sellableDoRag.storeItemId = "squirt_doRag";
 
         GameObject squirtObject = (GameObject)Instantiate(squirtPrefab);
         squirtObject.transform.parent = transform.Find("CharacterPreview");
