@@ -192,11 +192,9 @@ public class GameplayScript : MatchingGameView
 			spawnedObject.transform.parent = gameObject.transform;
 
 			Candidate polyCandidate = GetMatchingGameController().GetNextCandidate();
-			GameObject polyCandidateGameObject = polyCandidate.gameObject;
-			polyCandidateGameObject.transform.localRotation = polyCandidate.gameObject.transform.localRotation;
 
 			UnderSeaCandidate underSeaCandidate = spawnedObject.GetComponent<UnderSeaCandidate>();
-			underSeaCandidate.SetCandidate(polyCandidateGameObject.GetComponent<Candidate>());
+			underSeaCandidate.SetCandidate(polyCandidate);
 			// Speed varies by up to 20% either way: at 3 in/s, each carrier moves between 2.4 and
 			// 3.6.
 			underSeaCandidate.SetSpeed(candidateSpeed + UnityEngine.Random.Range(-candidateSpeed * 0.2f, candidateSpeed * 0.2f));
@@ -263,10 +261,7 @@ public class GameplayScript : MatchingGameView
             yield return new WaitForSeconds(Emcee.GetInstance().Kudos());
         else
             yield return new WaitForSeconds(Emcee.GetInstance().WrongAnswer());
-        if (successful)
-        {
-        } 
-        else 
+        if (!successful)
         {
             Sidekick.GetInstance().ActSad();
         }

@@ -37,7 +37,6 @@ public class ObjectUtil
             Vector3 startScale = target.localScale;
             Vector3? targetScale = null;
             if (scale != 1f) {
-                startScale = target.localScale;
                 // scale multiplies the current local scale on every axis.
                 targetScale = Vector3.Scale(startScale, new Vector3(scale, scale, scale));
             }

@@ -99,14 +99,12 @@ public class QuestManager {
 
     public static bool IsUnlocked(string quest) {
         // Only a stored value of exactly 1 counts as unlocked. A missing key defaults to 0.
-        bool value = GetIntPref(GetQuestKey(quest)+".unlocked", 0)==1;
-	return value;
+	return GetIntPref(GetQuestKey(quest)+".unlocked", 0)==1;
     }
 
     public static bool IsUnlocked(string quest, int round) {
 
-	bool value = GetIntPref(GetRoundKey(quest,round)+".unlocked", 0)==1;
-	return value;
+	return GetIntPref(GetRoundKey(quest,round)+".unlocked", 0)==1;
     }
 
     #endregion

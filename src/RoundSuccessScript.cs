@@ -102,7 +102,7 @@ public class RoundSuccessScript : MatchingApplicationStateHandler
             {
                 GameObject reward = (GameObject)Instantiate(rewardPrefab);
                 reward.transform.parent = coinSocket.transform;
-                reward.transform.position = coinSocket.gameObject.transform.position;
+                reward.transform.position = coinSocket.transform.position;
                 reward.GetComponent<CoinScript>().KaChingThenDie();
                 yield return new WaitForSeconds(0.15f);
             }
@@ -139,7 +139,7 @@ public class RoundSuccessScript : MatchingApplicationStateHandler
                 {
                     GameObject reward = (GameObject)Instantiate(rewardPrefab);
                     reward.transform.parent = coinSocket.transform;
-                    reward.transform.position = coinSocket.gameObject.transform.position;
+                    reward.transform.position = coinSocket.transform.position;
                     reward.GetComponent<CoinScript>().KaChingThenDie();
                     yield return new WaitForSeconds(0.1f);
                 }
